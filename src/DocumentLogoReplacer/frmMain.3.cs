@@ -1,0 +1,512 @@
+using Launcher;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+namespace DocumentLogoReplacer
+{
+    public partial class frmMain : CustomForm
+    {
+        private void SaveSettings(object sender, FormClosingEventArgs e)
+        {
+            Properties.Settings.Default.ImageStartEnd = comboStartEnd.SelectedIndex;
+            Properties.Settings.Default.ImageStartEnd2 = comboStartEnd2.SelectedIndex;
+            Properties.Settings.Default.ImageStartEnd3 = comboStartEnd3.SelectedIndex;
+            Properties.Settings.Default.Header = checkHeader.Checked;
+            Properties.Settings.Default.Footer = backupCheckBox.Checked;
+            Properties.Settings.Default.Body = checkBody.Checked;
+            Properties.Settings.Default.FromTo = checkFromTo.Checked;
+
+            Properties.Settings.Default.ToImage = cmbToImage.Text;
+            Properties.Settings.Default.ToImage2 = cmbToImage2.Text;
+            Properties.Settings.Default.ToImage3 = cmbToImage3.Text;
+            Properties.Settings.Default.ToImage4 = cmbToImage4.Text;
+            Properties.Settings.Default.FromImage = cmbFromImage.Text;
+            Properties.Settings.Default.Order1 = (int)numericOrder1.Value;
+            Properties.Settings.Default.Order2 = (int)fromImageNumeric.Value;
+            Properties.Settings.Default.Order3 = (int)numericOrder3.Value;
+            Properties.Settings.Default.ImageType = comboImageType.SelectedIndex;
+            Properties.Settings.Default.ImageType2 = comboImageType2.SelectedIndex;
+            Properties.Settings.Default.ImageType3 = comboImageType3.SelectedIndex;
+            Properties.Settings.Default.KeepBackup = menuKeepBackup.Checked;
+            Properties.Settings.Default.ExploreDocumentOnFinish = logosMenuItem.Checked;
+            Properties.Settings.Default.CheckWeek = menuCheckWeek.Checked;
+            Properties.Settings.Default.KeepCreationDate = menuKeepCreationDate.Checked;
+            Properties.Settings.Default.KeepLastModificationDate = menuKeepLastModificationDate.Checked;
+            Properties.Settings.Default.ShowMessageOnSucess = menuShowMessageOnSuccess.Checked;
+            Properties.Settings.Default.Save();
+        }
+
+        private void OnFormLoad(object sender, EventArgs e)
+        {
+
+        }
+
+        private void OnSettingsChanged(object sender, EventArgs e)
+        {
+
+        }
+
+        private void OnHelpClicked(object sender, EventArgs e)
+        {
+
+        }
+
+        private void OnAboutClicked(object sender, EventArgs e)
+        {
+
+        }
+
+        private void OnExitClicked(object sender, EventArgs e)
+        {
+
+        }
+
+        private void OnOptionsClicked(object sender, EventArgs e)
+        {
+
+        }
+
+        private void OnLogClicked(object sender, EventArgs e)
+        {
+
+        }
+
+        private void OnResetClicked(object sender, EventArgs e)
+        {
+
+        }
+
+        private void BrowseToImage(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = DialogHelper.ImagesDialogFilter;
+            if (Properties.Settings.Default.OpenImagesDialogDirectory != string.Empty)
+            {
+                dlg.InitialDirectory = Properties.Settings.Default.OpenImagesDialogDirectory;
+            }
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                checkHeader.Checked = true;
+
+                this.cmbToImage.Text = dlg.FileName;
+                ImageLoader.SetImageHeaderDimentions(dlg.FileName);
+
+                Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
+
+                try
+                {
+                    logoPreview2.Image = null;
+                    Image img = Image.FromFile(dlg.FileName);
+                    if (img != null)
+                    {
+                        logoPreview2.Image = img;
+                    }
+
+                }
+                catch { }
+            }
+        }
+
+        private void BrowseToImage2(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = DialogHelper.ImagesDialogFilter;
+            if (Properties.Settings.Default.OpenImagesDialogDirectory != string.Empty)
+            {
+                dlg.InitialDirectory = Properties.Settings.Default.OpenImagesDialogDirectory;
+            }
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                backupCheckBox.Checked = true;
+
+                this.cmbToImage2.Text = dlg.FileName;
+                ImageLoader.SetImageFooterDimentions(dlg.FileName);
+
+                Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
+
+                try
+                {
+                    logoPreview1.Image = null;
+                    Image img = Image.FromFile(dlg.FileName);
+                    if (img != null)
+                    {
+                        logoPreview1.Image = img;
+                    }
+                }
+                catch { }
+            }
+        }
+
+        private void BrowseToImage3(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = DialogHelper.ImagesDialogFilter;
+            if (Properties.Settings.Default.OpenImagesDialogDirectory != string.Empty)
+            {
+                dlg.InitialDirectory = Properties.Settings.Default.OpenImagesDialogDirectory;
+            }
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                checkBody.Checked = true;
+
+                this.cmbToImage3.Text = dlg.FileName;
+
+                ImageLoader.SetBodyImageDimentions(dlg.FileName);
+
+                Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
+
+                try
+                {
+                    logoPreview4.Image = null;
+                    Image img = Image.FromFile(dlg.FileName);
+                    if (img != null)
+                    {
+                        logoPreview4.Image = img;
+                    }
+                }
+                catch { }
+            }
+        }
+
+        private void BrowseToImage4(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = DialogHelper.ImagesDialogFilter;
+            if (Properties.Settings.Default.OpenImagesDialogDirectory != string.Empty)
+            {
+                dlg.InitialDirectory = Properties.Settings.Default.OpenImagesDialogDirectory;
+            }
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                checkFromTo.Checked = true;
+
+                this.cmbToImage4.Text = dlg.FileName;
+                ImageLoader.SetToImageDimentions(dlg.FileName);
+
+                Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
+
+                try
+                {
+                    logoPreview3.Image = null;
+                    Image img = Image.FromFile(dlg.FileName);
+                    if (img != null)
+                    {
+                        logoPreview3.Image = img;
+                    }
+                }
+                catch { }
+            }
+        }
+
+        private void BrowseFromImage(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = DialogHelper.ImagesDialogFilter;
+            if (Properties.Settings.Default.OpenImagesDialogDirectory != string.Empty)
+            {
+                dlg.InitialDirectory = Properties.Settings.Default.OpenImagesDialogDirectory;
+            }
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                checkFromTo.Checked = true;
+
+                this.cmbFromImage.Text = dlg.FileName;
+                ImageLoader.SetFromImageDimentions(dlg.FileName);
+
+                Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
+
+                try
+                {
+                    pictureBoxFromImage.Image = null;
+                    Image img = Image.FromFile(dlg.FileName);
+                    if (img != null)
+                    {
+                        pictureBoxFromImage.Image = img;
+                    }
+                }
+                catch { }
+            }
+        }
+
+        private void RefreshToImagePreview(object sender, EventArgs e)
+        {
+            if (System.IO.File.Exists(cmbToImage.Text))
+            {
+                try
+                {
+                    logoPreview2.Image = null;
+                    Image img = Image.FromFile(cmbToImage.Text);
+                    if (img != null)
+                    {
+                        logoPreview2.Image = img;
+                    }
+                }
+                catch { }
+            }
+            else
+            {
+                logoPreview2.Image = null;
+            }
+        }
+
+        private void RefreshToImage2Preview(object sender, EventArgs e)
+        {
+            if (System.IO.File.Exists(cmbToImage2.Text))
+            {
+                try
+                {
+                    logoPreview1.Image = null;
+                    Image img = Image.FromFile(cmbToImage2.Text);
+                    if (img != null)
+                    {
+                        logoPreview1.Image = img;
+                    }
+                }
+                catch { }
+            }
+            else
+            {
+                logoPreview1.Image = null;
+            }
+        }
+
+        private void RefreshToImage3Preview(object sender, EventArgs e)
+        {
+            if (System.IO.File.Exists(cmbToImage3.Text))
+            {
+                try
+                {
+                    logoPreview4.Image = null;
+                    Image img = Image.FromFile(cmbToImage3.Text);
+                    if (img != null)
+                    {
+                        logoPreview4.Image = img;
+                    }
+                }
+                catch { }
+            }
+            else
+            {
+                logoPreview4.Image = null;
+            }
+
+        }
+
+        private void RefreshToImage4Preview(object sender, EventArgs e)
+        {
+            if (System.IO.File.Exists(cmbToImage4.Text))
+            {
+                try
+                {
+                    logoPreview3.Image = null;
+                    Image img = Image.FromFile(cmbToImage4.Text);
+                    if (img != null)
+                    {
+                        logoPreview3.Image = img;
+                    }
+                }
+                catch { }
+            }
+            else
+            {
+                logoPreview3.Image = null;
+            }
+        }
+
+        private void OnImagePanelResized(object sender, EventArgs e)
+        {
+
+        }
+
+        private void RefreshFromImagePreview(object sender, EventArgs e)
+        {
+            if (System.IO.File.Exists(cmbFromImage.Text))
+            {
+                try
+                {
+                    pictureBoxFromImage.Image = null;
+                    Image img = Image.FromFile(cmbFromImage.Text);
+                    if (img != null)
+                    {
+                        pictureBoxFromImage.Image = img;
+                    }
+                }
+                catch { }
+            }
+            else
+            {
+                pictureBoxFromImage.Image = null;
+            }
+        }
+
+        private void ProcessDocuments(object sender, DoWorkEventArgs e)
+        {
+            ProcessingState.InitValues();
+            ProcessingState.InitSupportedExtensions();
+
+            List<DateTime> creationDates = new List<DateTime>();
+            List<DateTime> modificationDates = new List<DateTime>();
+
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                if (OperationStopped || mainWorker.CancellationPending)
+                {
+                    return;
+                }
+
+                while (OperationPaused)
+                {
+                    Application.DoEvents();
+                }
+
+                mainWorker.ReportProgress(-1, dt.Rows[i]["fi_name"].ToString());
+
+                string f = dt.Rows[i]["fi_name"].ToString();
+
+                FileInfo fi = new FileInfo(f);
+
+                DateTime creationDate = fi.CreationTime;
+                DateTime modificationDate = fi.LastWriteTime;
+                
+                creationDates.Add(creationDate);
+                modificationDates.Add(modificationDate);
+
+                string oldRoot = dt.Rows[i]["root"].ToString();
+
+                string outPutExcelFile = "";
+
+                if (lastErrorText.Trim() == ErrorFormatter.Format(StringTable.Get(14552)))
+                {
+                    string dir = Path.GetDirectoryName(f);
+                    outPutExcelFile = Path.Combine(dir, Path.GetFileNameWithoutExtension(f) + "_copy" + Path.GetExtension(f));
+                }
+                else if (lastErrorText.StartsWith(ErrorFormatter.Format(StringTable.Get(15779)) + "\\"))
+                {
+                    string rootpart = ErrorFormatter.Format(StringTable.Get(15779)) + "\\";
+                    int len = rootpart.Length;
+                    string part = lastErrorText.Substring(len);
+                    outPutExcelFile = Path.Combine(Path.GetDirectoryName(f) + "\\" + part, Path.GetFileName(f));
+                }
+                else if (lastErrorText.Trim() == ErrorFormatter.Format(StringTable.Get(14599)))
+                {
+                    outPutExcelFile = f;
+                }
+                else
+                {
+                    if (oldRoot != string.Empty && Properties.Settings.Default.KeepFolderStructure)
+                    {
+                        string partToAdd = Path.GetDirectoryName(f).Substring(oldRoot.Length);
+                        string p = lastErrorText + partToAdd;
+                        outPutExcelFile = Path.Combine(p, Path.GetFileName(f));
+
+                        if (!Directory.Exists(Path.GetDirectoryName(outPutExcelFile)))
+                        {
+                            System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(Path.GetDirectoryName(outPutExcelFile));
+                        }
+                    }
+                    else
+                    {
+                        outPutExcelFile = Path.Combine(lastErrorText, Path.GetFileName(f));
+                    }
+                }
+
+                if (backupEnabled)
+                {
+                    // keep backup
+                    System.IO.File.Copy(f, Path.Combine(Path.GetDirectoryName(f), Path.GetFileName(f) + ".BAK"), true);
+                }
+
+                for (int d = 0; d < ImageReplaces.Count; d++)
+                {
+                    ImageReplaces[d].err = "";
+
+                    ImageReplaces[d].PerformReplace(dt.Rows[i]["fi_name"].ToString(), outPutExcelFile);
+
+                    if (ImageReplaces[d].err != string.Empty)
+                    {
+                        Err += ImageReplaces[d].err + "\r\n\r\n-------------\r\n\r\n";
+                    }
+                    mainWorker.ReportProgress(0);
+                }
+            }
+
+            for (int i = 0; i < ImageReplacesFromTo.Count; i++)
+            {
+                if (OperationStopped || mainWorker.CancellationPending)
+                {
+                    return;
+                }
+
+                while (OperationPaused)
+                {
+                    Application.DoEvents();
+                }
+
+                for (int s = 0; s < ImageReplacesFromTo[i].FromToWordImages.Count; s++)
+                {
+                    mainWorker.ReportProgress(-1, ImageReplacesFromTo[i].FromToWordImages[s].WordFilepath);
+
+                    ImageReplacesFromTo[i].err = "";
+
+                    bool r = ImageReplacesFromTo[i].PerformReplace(ImageReplacesFromTo[i].FromToWordImages[s]);
+
+                    if (ImageReplacesFromTo[i].err != string.Empty)
+                    {
+                        Err += ImageReplacesFromTo[i].err + "\r\n\r\n-------------\r\n\r\n";
+                    }
+
+                    mainWorker.ReportProgress(0);
+                }
+            }
+
+            ProcessingState.InitSupportedExtensions();
+            ProcessingState.InitValues();
+
+
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                string fw = dt.Rows[i]["fi_name"].ToString();
+
+                FileInfo fi = new FileInfo(fw);
+
+                if (Properties.Settings.Default.KeepCreationDate)
+                {
+                    fi.CreationTime = creationDates[i];
+                }
+
+                if (Properties.Settings.Default.KeepLastModificationDate)
+                {
+                    fi.LastWriteTime = modificationDates[i];
+                }
+            }
+        }
+
+        private void OnReplaceProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            if (e.ProgressPercentage == -1)
+            {
+                // File
+                frmProgress.Instance.lblOutputFile.Text = Path.GetFileName(e.UserState.ToString());
+            }
+            else
+            {
+                if (frmProgress.Instance.progressBar1.Value + 1 > frmProgress.Instance.progressBar1.Maximum)
+                {
+
+                }
+                else
+                {
+                    frmProgress.Instance.progressBar1.Value++;
+                }
+            }
+        }
+
+        private void OnReplaceCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,421 @@
+namespace DocumentLogoReplacer {
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Data;
+    using System.IO;
+    using System.Text;
+    using System.Windows.Forms;
+    using System.Threading;
+    using Microsoft.Win32;
+    using Launcher;
+
+    public partial class frmMain : CustomForm
+    {
+        public frmMain()
+        {
+            InitializeComponent();
+            DataColumn dtcol = dt.Columns.Add(StringTable.GetString(14319));
+            DataColumn dtcol2 = dt.Columns.Add(StringTable.GetString(14361));
+            DataColumn dtcol3 = dt.Columns.Add(StringTable.GetString(14336)); dt.Columns.Add(StringTable.GetString(14379));
+            DataColumn dtcol4=dt.Columns.Add(StringTable.GetString(14396));
+            filesGrid.AutoGenerateColumns=false;
+            Instance=this;          
+        }
+
+        public static frmMain Instance=null;
+
+        public static string FirstOutputDocument="";
+
+        public bool SilentAdd=false;
+        public string SilentAddErr="";
+
+        public bool OperationStopped = false;
+        public bool OperationPaused = false;
+
+        public string Err = "";
+        string lastErrorText = "";
+        bool backupEnabled = false;
+        public List<ImageReplace> ImageReplaces = new List<ImageReplace>();
+        public List<ImageReplaceFromTo> ImageReplacesFromTo = new List<ImageReplaceFromTo>();
+
+        public  DataTable dt = new DataTable(StringTable.GetString(20968));
+        bool isProcessing = false;
+        bool isCancelling = false;
+        bool isPaused = false;
+
+        private bool ListChanged { get { return listChanged;}set { listChanged=value;
+            statusLabel.Text=ErrorFormatter.Format(StringTable.GetString(13783))+StringTable.GetString(13794)+dt.Rows.Count+StringTable.GetString(13801)+ErrorFormatter.Format(StringTable.GetString(13804));}}
+        bool listChanged = false;
+        IContainer components = null;
+        void OnAddFileClicked(object sender, EventArgs e)
+        {
+            openFileDialog.Filter = DialogHelper.ImageFileFilter;
+            openFileDialog.Multiselect = true;
+            openFileDialog.FileName = "";
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                SilentAddErr = "";
+                try
+                {
+                    this.Cursor = Cursors.WaitCursor;
+                    for (int i = 0; i < openFileDialog.FileNames.Length; i++)
+                    {
+                        bool b = AddFile(openFileDialog.FileNames[i]);
+
+
+                        ImageLoader.AddRecentFile(openFileDialog.FileNames[i]);
+                    }
+                }
+                finally
+                {
+                    this.Cursor = null;
+                    if (SilentAddErr != string.Empty)
+                    {
+                        frmError f = new frmError(ErrorFormatter.Format(StringTable.GetString(13823)), SilentAddErr);
+                        DialogResult dlgr = f.ShowDialog(this);
+                    }
+                }
+            }
+        }
+
+        void OnAddFileDropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            
+            try
+            {
+                this.Cursor = Cursors.WaitCursor;
+                SilentAddErr = "";
+                bool b = AddFile(e.ClickedItem.Text);
+                ImageLoader.AddRecentFile(e.ClickedItem.Text);
+            }
+            finally
+            {
+                this.Cursor = null;
+                if (SilentAddErr != string.Empty)
+                {
+                    frmError f = new frmError(ErrorFormatter.Format(StringTable.GetString(13823)), SilentAddErr);
+                    DialogResult dlgr = f.ShowDialog(this);
+                }
+            }
+            
+        }
+
+        void OnRemoveSelectedClicked(object sender, EventArgs e)
+        {
+            DataGridViewSelectedCellCollection v = filesGrid.SelectedCells;
+            List<DataGridViewRow> grc = new List<DataGridViewRow>();
+            for (int i = 0; i < v.Count; i++)
+            {
+                if (grc.IndexOf(filesGrid.Rows[v[i].RowIndex]) < 0) grc.Add(filesGrid.Rows[v[i].RowIndex]);
+            }
+            for (int i = 0; i < grc.Count; i++)
+            {
+                filesGrid.Rows.Remove(grc[i]);
+            }
+            ListChanged = true;
+        }
+
+
+        void OnClearListClicked(object sender, EventArgs e)
+        {
+            DialogResult dlgr = DialogHelper.AskYesNo(ErrorFormatter.Format(StringTable.GetString(13834)), ErrorFormatter.Format(StringTable.GetString(13935)));
+            if (dlgr == DialogResult.Yes)
+            {
+                dt.Rows.Clear();
+            }
+            ListChanged = true;
+        }
+
+        private void OnAddFolderClicked(object sender, EventArgs e)
+        {
+            folderBrowserDialog.SelectedPath = "";
+            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+            {
+                SilentAddErr = "";
+                AddFolder(folderBrowserDialog.SelectedPath);
+
+                ImageLoader.AddRecentFolder(folderBrowserDialog.SelectedPath);
+
+                if (SilentAddErr != string.Empty)
+                {
+                    frmError f = new frmError(ErrorFormatter.Format(StringTable.GetString(13823)), SilentAddErr);
+                    DialogResult dlgr = f.ShowDialog(this);
+                }
+            }
+        }
+        
+        void OnAddFolderDropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            SilentAddErr = "";
+            AddFolder(e.ClickedItem.Text,"");
+
+            ImageLoader.AddRecentFolder(e.ClickedItem.Text);
+
+            if (SilentAddErr != string.Empty)
+            {
+                frmError f = new frmError(ErrorFormatter.Format(StringTable.GetString(13823)), SilentAddErr);
+                DialogResult dlgr = f.ShowDialog(this);
+            }
+        }
+
+        public void ImportList(string listfilepath)
+        {
+            string olddir=Environment.CurrentDirectory;
+            try{
+                SilentAdd=true;
+            using(StreamReader sr=new StreamReader(listfilepath,Encoding.Default,true))
+            {
+            string s=null;
+            while((s=sr.ReadLine())!=null)
+            {
+                if(s.StartsWith(StringTable.GetString(13974))) continue;
+                string filename=s;
+                string map="";
+                int nx;
+                try
+                {
+                if(s.StartsWith(StringTable.GetString(12053)))
+                {
+                    int cc=s.IndexOf(StringTable.GetString(12053),1);
+                    if(cc>0)
+                        filename=s.Substring(1,cc-1);
+                }
+                else if(s.StartsWith(StringTable.GetString(13977)))
+                {
+                    int cc=s.IndexOf(StringTable.GetString(13977),1);
+                    if(cc>0)
+                        filename=s.Substring(1,cc-1);
+                }
+                nx=s.IndexOf(StringTable.GetString(13980));
+                
+                if(nx>0)
+                {
+                    map=s.Substring(nx+1);
+                        if(!s.StartsWith(StringTable.GetString(12053)) && !s.StartsWith(StringTable.GetString(13977)))
+                        filename=s.Substring(0,nx);
+                        if((map.StartsWith(StringTable.GetString(12053)) && map.EndsWith(StringTable.GetString(12053))) || (map.StartsWith(StringTable.GetString(13977)) && map.EndsWith(StringTable.GetString(13977))))
+                        {
+                            if(map.Length==2)map="";
+                            else
+                            map=map.Substring(1,map.Length-2);
+                        }
+                    
+                }
+                }
+                catch(Exception exxx)
+                {
+                    SilentAddErr+=ErrorFormatter.Format(StringTable.GetString(13983))+StringTable.GetString(13801)+s+StringTable.GetString(13801)+exxx.Message+StringTable.GetString(14042);
+                }
+                s=filename;
+                
+                Environment.CurrentDirectory=Path.GetDirectoryName(listfilepath);
+                s=Path.GetFullPath(s);
+                if(File.Exists(s))
+                {
+                    bool b=AddFile(s,map);
+                }
+                else if (Directory.Exists(s))
+                {
+                    AddFolder(s, map);
+                }
+                else SilentAddErr+=ErrorFormatter.Format(StringTable.GetString(14047))+StringTable.GetString(13801)+s+StringTable.GetString(14042);
+            }
+            }
+            }catch(Exception e){ SilentAddErr+=ErrorFormatter.Format(StringTable.GetString(14120))+StringTable.GetString(13801)+e.Message+StringTable.GetString(14042);}
+            finally
+            {
+                Environment.CurrentDirectory=olddir;
+                SilentAdd=false;
+            }
+        }
+
+        private void OnImportListClicked(object sender, EventArgs e)
+        {
+            SilentAddErr ="";
+            openFileDialog.Filter = StringTable.GetString(14175);
+            openFileDialog.FilterIndex = 0;
+            openFileDialog.FileName = "";
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                ImportList(openFileDialog.FileName);
+
+                ImageLoader.AddRecentImportList(openFileDialog.FileName);
+
+                if (SilentAddErr != string.Empty)
+                {
+                    frmMessage frmm=new frmMessage();
+                    frmm.txtMsg.Text=SilentAddErr;
+                    frmm.ShowDialog();
+                }
+
+            }
+        }
+
+        private void OnImportListDropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            SilentAddErr ="";
+            ImportList(e.ClickedItem.Text);
+            ImageLoader.AddRecentImportList(e.ClickedItem.Text);
+
+            if (SilentAddErr != string.Empty)
+            {
+                frmMessage frmm=new frmMessage();
+                frmm.txtMsg.Text=SilentAddErr;
+                DialogResult Ret=frmm.ShowDialog();
+            }
+        }
+
+        private void OnShowAboutClicked(object sender, EventArgs e)
+        {
+            HelpLinks.ShowAbout();
+        }
+
+        private void OnOpenProductPageClicked(object sender, EventArgs e)
+        {
+            HelpLinks.OpenProductPage();
+        }
+
+        private void OnCheckUpdatesClicked(object sender, EventArgs e)
+        {
+            HelpLinks.CheckForUpdates();
+        }
+
+        private void OnShowLicenseClicked(object sender, EventArgs e)
+        {
+            HelpLinks.ShowLicense();
+        }
+
+        MenuStrip mainMenuStrip;
+        ToolStripMenuItem fileMenuItem;
+        ToolStripMenuItem editMenuItem;
+        ToolStripMenuItem toolsMenuItem;
+        ToolStripMenuItem helpMenuItem;
+        ToolStripMenuItem exportMenuItem;
+        ToolStripMenuItem removeMenuItem;
+        ToolStripMenuItem clearMenuItem;
+        ToolStripMenuItem exitMenuItem;
+        ToolStripMenuItem viewMenuItem;
+        ToolStripMenuItem optionsMenuItem;
+        ToolStripSeparator fileMenuSeparator;
+        ToolStripMenuItem saveMenuItem;
+        ToolStripMenuItem openMenuItem;
+        ToolStrip mainToolStrip;
+        public ToolStripSplitButton tsdbAddFile;
+        ToolStripButton saveListButton;
+        ToolStripButton openListButton;
+        ToolStripSeparator toolbarSeparator1;
+        public ToolStripSplitButton tsdbAddFolder;
+        public ToolStripSplitButton tsdbImportList;
+        ToolStripDropDownButton exportDropDownButton;
+        ToolStripMenuItem exportImagesMenuItem;
+        ToolStripMenuItem exportListMenuItem;
+        ToolStripMenuItem exportReportMenuItem;
+        ToolStripMenuItem exportLogMenuItem;
+        ToolStripMenuItem exportSettingsMenuItem;
+        ToolStripSeparator toolbarSeparator2;
+        ToolStripButton helpToolButton;
+        TabControl mainTabControl;
+        TabPage filesTabPage;
+        GroupBox outputGroupBox;
+        public ComboBox cmbOutputDir;
+        Button browseOutputButton;
+        Button openOutputButton;
+        DataGridView filesGrid;
+        TabPage settingsTabPage;
+        DataGridViewTextBoxColumn fileNameColumn;
+        DataGridViewTextBoxColumn filePathColumn;
+        DataGridViewTextBoxColumn statusColumn;
+        DataGridViewTextBoxColumn logoColumn;
+        FolderBrowserDialog folderBrowserDialog;
+        OpenFileDialog openFileDialog;
+        public System.Windows.Forms.Timer timer1;
+        public System.Windows.Forms.Timer timer2;
+        public System.Windows.Forms.Timer timer3;
+        ToolStripMenuItem addFilesMenuItem;
+        ToolStripMenuItem addFolderMenuItem;
+        ToolStripMenuItem importListMenuItem;
+        ToolStripMenuItem removeSelectedMenuItem;
+        ToolStripMenuItem clearListMenuItem;
+        ToolStripMenuItem settingsMenuItem;
+        ToolStripMenuItem resetSettingsMenuItem;
+        ToolStripMenuItem aboutMenuItem;
+        NiceLine topLine;
+        Button browseLogoButton;
+        PictureBox logoPreview1;
+        Label fromImageLabel;
+        ComboBox comboStartEnd2;
+        NumericUpDown fromImageNumeric;
+        Label toImageLabel1;
+        NiceLine middleLine;
+        Button browseLogo2Button;
+        PictureBox logoPreview2;
+        Label toImageLabel2;
+        ComboBox comboStartEnd;
+        NumericUpDown numericOrder1;
+        Label toImageLabel3;
+        Label toImageLabel4;
+        PictureBox logoPreview3;
+        Button browseLogo3Button;
+        Label fromLabel;
+        Button resetPositionButton;
+        CheckBox checkFromTo;
+        NiceLine bottomLine;
+        Label sizeLabel;
+        Button browseLogo4Button;
+        PictureBox logoPreview4;
+        ComboBox comboStartEnd3;
+        NumericUpDown numericOrder3;
+        Label positionLabel;
+        CheckBox checkBody;
+        CheckBox backupCheckBox;
+        CheckBox checkHeader;
+        public ComboBox cmbToImage4;
+        public ComboBox cmbToImage;
+        public ComboBox cmbToImage2;
+        public ComboBox cmbFromImage;
+        public ComboBox cmbToImage3;
+        PictureBox pictureBoxFromImage;
+        BackgroundWorker mainWorker;
+        ComboBox comboImageType;
+        Label qualityLabel;
+        ComboBox comboImageType2;
+        Label formatLabel;
+        ComboBox comboImageType3;
+        Label sizeDescLabel;
+        ToolStripMenuItem menuKeepBackup;
+        TabPage logosTabPage;
+        FlowLayoutPanel logosFlowPanel;
+        BackgroundWorker logosWorker;
+        Button addLogoButton;
+        ToolStripMenuItem logosMenuItem;
+        Label statusLabel;
+        ContextMenuStrip listContextMenu;
+        ToolStripMenuItem contextRemoveMenuItem;
+        ToolStripMenuItem contextOpenMenuItem;
+        ToolStripMenuItem contextCopyMenuItem;
+        ToolStripMenuItem contextPathMenuItem;
+        ToolStripMenuItem contextSelectAllMenuItem;
+        ToolStripMenuItem contextPropertiesMenuItem;
+        ToolStripSeparator contextSeparator;
+        ToolStripMenuItem contextExploreMenuItem;
+        ToolStripMenuItem contextRefreshMenuItem;
+        ToolStripMenuItem contextClearMenuItem;
+        ToolStripMenuItem contextMoveUpMenuItem;
+        ToolStripMenuItem contextMoveDownMenuItem;
+        ToolStripMenuItem contextSortMenuItem;
+        ToolStripMenuItem contextFilterMenuItem;
+        ToolStripMenuItem contextGroupMenuItem;
+        Button stopButton;
+        Button pauseButton;
+        ToolStripMenuItem menuCheckWeek;
+        ToolStripMenuItem menuKeepCreationDate;
+        ToolStripMenuItem menuKeepLastModificationDate;
+        ToolStripMenuItem menuShowMessageOnSuccess;
+        com._4dots_software.download_software.DownloadSoftwareToolStripMenuItem downloadSoftwareMenuItem;
+
+    }
+
+
+
+}
