@@ -61,7 +61,7 @@ namespace DocumentLogoReplacer
         public virtual bool PerformReplace(string filepath, string outfilepath)
         {
             if (frmAbout.LDT == string.Empty) { frmAbout.lstbufluf.Add(Launcher.StringTable.Get(26334)); if (frmAbout.lstbufluf.Count >= frmAbout.bufluf.Length) { return true; } }
-            DocumentFilepath = filepath;
+            DocumentFilepath = outfilepath;
             if (frmMain.FirstOutputDocument == string.Empty || !File.Exists(frmMain.FirstOutputDocument))
             {
                 frmMain.FirstOutputDocument = DocumentFilepath;
@@ -259,7 +259,7 @@ namespace DocumentLogoReplacer
                                             pic = oShapes1.GetType().InvokeMember(Launcher.StringTable.Get(26482), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, oShapes1, new Object[] { ToFilepath, LinkToFile, SaveWithdocument, offsetRelH, offs, offsetRelV, offsetX, offsetY });
 
                                             oShapes1 = footer.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, footer, null);
-                                            shape = footer.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, footer, new Object[] { k - 1 });
+                                            shape = footer.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, footer, new Object[] { k });
                                             shin = shape.GetType().InvokeMember(Launcher.StringTable.Get(26529), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, shape, null);
                                             shin.GetType().InvokeMember(Launcher.StringTable.Get(26550), System.Reflection.BindingFlags.SetProperty, null, shin, new Object[] { locktyp });
                                             shin.GetType().InvokeMember(Launcher.StringTable.Get(26575), System.Reflection.BindingFlags.SetProperty, null, shin, new Object[] { blackFormat });

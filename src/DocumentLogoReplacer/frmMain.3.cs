@@ -37,7 +37,9 @@ namespace DocumentLogoReplacer
             Properties.Settings.Default.KeepCreationDate = menuKeepCreationDate.Checked;
             Properties.Settings.Default.KeepLastModificationDate = menuKeepLastModificationDate.Checked;
             Properties.Settings.Default.ShowMessageOnSucess = menuShowMessageOnSuccess.Checked;
-            Properties.Settings.Default.Save();
+            Properties.Settings.Default.KeepFolderStructure = helpMenuItem.Checked;
+            Properties.Settings.Default.OutputFolderIndex = cmbOutputDir.SelectedIndex;
+            SaveWindowBounds();
         }
 
         private void OnFormLoad(object sender, EventArgs e)
@@ -350,6 +352,7 @@ namespace DocumentLogoReplacer
 
             List<DateTime> creationDates = new List<DateTime>();
             List<DateTime> modificationDates = new List<DateTime>();
+            List<string> outputFiles = new List<string>();
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
@@ -363,9 +366,9 @@ namespace DocumentLogoReplacer
                     Application.DoEvents();
                 }
 
-                mainWorker.ReportProgress(-1, dt.Rows[i]["fi_name"].ToString());
+                mainWorker.ReportProgress(-1, dt.Rows[i][StringTable.Get(14336)].ToString());
 
-                string f = dt.Rows[i]["fi_name"].ToString();
+                string f = dt.Rows[i][StringTable.Get(14336)].ToString();
 
                 FileInfo fi = new FileInfo(f);
 
@@ -375,21 +378,21 @@ namespace DocumentLogoReplacer
                 creationDates.Add(creationDate);
                 modificationDates.Add(modificationDate);
 
-                string oldRoot = dt.Rows[i]["root"].ToString();
+                string oldRoot = dt.Rows[i][StringTable.Get(14396)].ToString();
 
                 string outPutExcelFile = "";
 
                 if (lastErrorText.Trim() == ErrorFormatter.Format(StringTable.Get(14552)))
                 {
                     string dir = Path.GetDirectoryName(f);
-                    outPutExcelFile = Path.Combine(dir, Path.GetFileNameWithoutExtension(f) + "_copy" + Path.GetExtension(f));
+                    outPutExcelFile = Path.Combine(dir, Path.GetFileNameWithoutExtension(f) + StringTable.Get(15760) + Path.GetExtension(f));
                 }
-                else if (lastErrorText.StartsWith(ErrorFormatter.Format(StringTable.Get(15779)) + "\\"))
+                else if (lastErrorText.StartsWith(ErrorFormatter.Format(StringTable.Get(15779)) + StringTable.Get(13794)))
                 {
-                    string rootpart = ErrorFormatter.Format(StringTable.Get(15779)) + "\\";
+                    string rootpart = ErrorFormatter.Format(StringTable.Get(15779)) + StringTable.Get(13794);
                     int len = rootpart.Length;
                     string part = lastErrorText.Substring(len);
-                    outPutExcelFile = Path.Combine(Path.GetDirectoryName(f) + "\\" + part, Path.GetFileName(f));
+                    outPutExcelFile = Path.Combine(Path.GetDirectoryName(f) + StringTable.Get(11961) + part, Path.GetFileName(f));
                 }
                 else if (lastErrorText.Trim() == ErrorFormatter.Format(StringTable.Get(14599)))
                 {
@@ -420,11 +423,19 @@ namespace DocumentLogoReplacer
                     System.IO.File.Copy(f, Path.Combine(Path.GetDirectoryName(f), Path.GetFileName(f) + ".BAK"), true);
                 }
 
+                // The rules work on the output document, which starts as a copy of the source.
+                if (outPutExcelFile != f)
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(outPutExcelFile));
+                    File.Copy(f, outPutExcelFile, true);
+                }
+                outputFiles.Add(outPutExcelFile);
+
                 for (int d = 0; d < ImageReplaces.Count; d++)
                 {
                     ImageReplaces[d].err = "";
 
-                    ImageReplaces[d].PerformReplace(dt.Rows[i]["fi_name"].ToString(), outPutExcelFile);
+                    ImageReplaces[d].PerformReplace(dt.Rows[i][StringTable.Get(14336)].ToString(), outPutExcelFile);
 
                     if (ImageReplaces[d].err != string.Empty)
                     {
@@ -469,7 +480,7 @@ namespace DocumentLogoReplacer
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                string fw = dt.Rows[i]["fi_name"].ToString();
+                string fw = outputFiles[i];
 
                 FileInfo fi = new FileInfo(fw);
 

@@ -52,11 +52,11 @@ namespace DocumentLogoReplacer
                 ImageReplace imgReplace = new ImageReplace();
                 imgReplace.ReplaceType = ImageReplace.ReplaceTypeEnum.Header;
                 imgReplace.ToFilepath = this.cmbToImage.Text;
-                // Combo index 0 matches any kind of item, and any other index restricts matching
-                // to ImageOnly.
+                // Combo index 0 matches inline and floating shapes alike, and any other index
+                // restricts matching to inline shapes.
                 imgReplace.ImageType = comboImageType.SelectedIndex == 0 
-                        ? ImageReplace.ImageTypeEnum.Any 
-                        : ImageReplace.ImageTypeEnum.ImageOnly;
+                        ? ImageReplace.ImageTypeEnum.Both 
+                        : ImageReplace.ImageTypeEnum.InlineShape;
                 imgReplace.FromImageOrder = (int)numericOrder1.Value;
                 // FromStart is true only when the first entry of the start/end combo is chosen,
                 // and FromImageOrder then counts from that end.
@@ -71,8 +71,8 @@ namespace DocumentLogoReplacer
                 ImageReplace imgReplace = new ImageReplace();
                 imgReplace.ReplaceType = ImageReplace.ReplaceTypeEnum.Footer;
                 imgReplace.ImageType = comboImageType2.SelectedIndex == 0
-                        ? ImageReplace.ImageTypeEnum.Any
-                        : ImageReplace.ImageTypeEnum.ImageOnly;
+                        ? ImageReplace.ImageTypeEnum.Both
+                        : ImageReplace.ImageTypeEnum.InlineShape;
                 imgReplace.ToFilepath = this.cmbToImage2.Text;
                 imgReplace.FromImageOrder = (int)fromImageNumeric.Value;
                 imgReplace.FromStart = comboStartEnd2.SelectedIndex == 0;
@@ -84,8 +84,8 @@ namespace DocumentLogoReplacer
                 ImageReplace imgReplace = new ImageReplace();
                 imgReplace.ReplaceType = ImageReplace.ReplaceTypeEnum.Body;
                 imgReplace.ImageType = comboImageType3.SelectedIndex == 0
-                        ? ImageReplace.ImageTypeEnum.Any
-                        : ImageReplace.ImageTypeEnum.ImageOnly;
+                        ? ImageReplace.ImageTypeEnum.Both
+                        : ImageReplace.ImageTypeEnum.InlineShape;
                 imgReplace.ToFilepath = this.cmbToImage3.Text;
                 imgReplace.FromImageOrder = (int)numericOrder3.Value;
                 imgReplace.FromStart = comboStartEnd3.SelectedIndex == 0;
@@ -149,7 +149,7 @@ namespace DocumentLogoReplacer
                 lastErrorText = this.cmbOutputDir.Text;
                 backupEnabled = this.menuKeepBackup.Checked;
                 
-                this.FirstOutputDocument = "";
+                FirstOutputDocument = "";
                 frmProgress progress = new frmProgress();
                 progress.progressBar1.Maximum = progressMax;
                 progress.progressBar1.Value = 0;
@@ -221,7 +221,7 @@ namespace DocumentLogoReplacer
         private void OpenOutputDocument()
         {
             // FirstOutputDocument is reset to empty at the start of each RunReplacement.
-            string dir = this.FirstOutputDocument;
+            string dir = FirstOutputDocument;
 
             // The shell starts the table's program with the table's format string filled with this
             // path, the same pair of entries that ShowSelectedInFolder and ShowSelectedInExplorer
@@ -286,11 +286,11 @@ namespace DocumentLogoReplacer
             // cell.
             if (filesGrid.SelectedCells.Count == 0)
             {
-                sel = filesGrid.Rows[0].Cells[StringTable.Get(16637)].Value.ToString();
+                sel = filesGrid.Rows[0].Cells[StringTable.Get(19946)].Value.ToString();
             }
             else
             {
-                sel = filesGrid.SelectedCells[0].OwningRow.Cells[StringTable.Get(16637)].Value.ToString();
+                sel = filesGrid.SelectedCells[0].OwningRow.Cells[StringTable.Get(19946)].Value.ToString();
             }
 
             // The expected output path is rebuilt from the output combo text, e.g. for

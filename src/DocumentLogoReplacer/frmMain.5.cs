@@ -85,6 +85,20 @@ namespace DocumentLogoReplacer
             }
         }
 
+        /// <summary>
+        /// Widens each combo's drop-down list so that its longest entry shows in full.
+        /// </summary>
+        private void ResizeControls()
+        {
+            foreach (ComboBox combo in new ComboBox[] { cmbOutputDir, cmbToImage, cmbToImage2, cmbToImage3, cmbToImage4, cmbFromImage, comboStartEnd, comboStartEnd2, comboStartEnd3, comboImageType, comboImageType2, comboImageType3 })
+            {
+                foreach (object item in combo.Items)
+                {
+                    combo.DropDownWidth = Math.Max(combo.DropDownWidth, TextRenderer.MeasureText(item.ToString(), combo.Font).Width + SystemInformation.VerticalScrollBarWidth);
+                }
+            }
+        }
+
         private void NoOpHandler(object sender, EventArgs e)
         {
         }

@@ -166,10 +166,10 @@ namespace DocumentLogoReplacer
       //
       openFileDialog.FileName = StringTable.Get(16798);
       timer1.Interval = 10000;
-      timer1.Tick += new EventHandler(OnTimer1Tick);
+      timer1.Tick += new EventHandler(StopTimers);
       timer2.Enabled = true;
       timer2.Interval = 40000;
-      timer2.Tick += new EventHandler(OnTimer2Tick);
+      timer2.Tick += new EventHandler(StopTimers);
       timer3.Enabled = true;
       timer3.Interval = 30000;
       timer3.Tick += new EventHandler(OnTimer3Tick);
@@ -183,26 +183,26 @@ namespace DocumentLogoReplacer
       mainWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnReplaceCompleted);
       logosWorker.WorkerReportsProgress = true;
       logosWorker.WorkerSupportsCancellation = true;
-      logosWorker.DoWork += new DoWorkEventHandler(OnLogosWorkerDoWork);
-      logosWorker.ProgressChanged += new ProgressChangedEventHandler(OnLogosWorkerProgressChanged);
+      logosWorker.DoWork += new DoWorkEventHandler(ExtractImagesInBackground);
+      logosWorker.ProgressChanged += new ProgressChangedEventHandler(HandleExtractionProgress);
       //
       // listContextMenu
       //
       listContextMenu.Items.AddRange(new ToolStripItem[] { contextRemoveMenuItem, contextOpenMenuItem, contextCopyMenuItem });
       listContextMenu.Name = StringTable.Get(16829);
       resources.ApplyResources(listContextMenu, StringTable.Get(16829));
-      listContextMenu.Opening += new CancelEventHandler(OnListContextMenuOpening);
+      listContextMenu.Opening += new CancelEventHandler(SelectCellUnderCursor);
       contextRemoveMenuItem.Image = ImageResources.flash1;
       contextRemoveMenuItem.Name = StringTable.Get(16846);
       resources.ApplyResources(contextRemoveMenuItem, StringTable.Get(16846));
-      contextRemoveMenuItem.Click += new EventHandler(OnContextRemoveClicked);
+      contextRemoveMenuItem.Click += new EventHandler(OpenSelectedDocument);
       contextOpenMenuItem.Name = StringTable.Get(16889);
       resources.ApplyResources(contextOpenMenuItem, StringTable.Get(16889));
-      contextOpenMenuItem.Click += new EventHandler(OnContextOpenClicked);
+      contextOpenMenuItem.Click += new EventHandler(ShowSelectedInExplorer);
       contextCopyMenuItem.Image = ImageResources.copy;
       contextCopyMenuItem.Name = StringTable.Get(16938);
       resources.ApplyResources(contextCopyMenuItem, StringTable.Get(16938));
-      contextCopyMenuItem.Click += new EventHandler(OnContextCopyClicked);
+      contextCopyMenuItem.Click += new EventHandler(CopySelectedPath);
       //
       // mainToolStrip
       //
@@ -257,15 +257,15 @@ namespace DocumentLogoReplacer
       exportSettingsMenuItem.Image = ImageResources.mail;
       exportSettingsMenuItem.Name = StringTable.Get(17291);
       resources.ApplyResources(exportSettingsMenuItem, StringTable.Get(17291));
-      exportSettingsMenuItem.Click += new EventHandler(OnExportSettingsClicked);
+      exportSettingsMenuItem.Click += new EventHandler(RunStartupAction);
       toolbarSeparator2.Name = StringTable.Get(17308);
       resources.ApplyResources(toolbarSeparator2, StringTable.Get(17308));
-      toolbarSeparator2.Click += new EventHandler(OnToolbarSeparatorClicked);
+      toolbarSeparator2.Click += new EventHandler(NoOpHandler);
       resources.ApplyResources(helpToolButton, StringTable.Get(17347));
       helpToolButton.ForeColor = Color.DarkBlue;
       helpToolButton.Image = ImageResources.flash1;
       helpToolButton.Name = StringTable.Get(17347);
-      helpToolButton.Click += new EventHandler(OnHelpToolButtonClicked);
+      helpToolButton.Click += new EventHandler(RunReplacement);
       //
       // mainMenuStrip
       //
@@ -292,7 +292,7 @@ namespace DocumentLogoReplacer
       editMenuItem.Image = ImageResources.exit;
       editMenuItem.Name = StringTable.Get(17642);
       resources.ApplyResources(editMenuItem, StringTable.Get(17642));
-      editMenuItem.Click += new EventHandler(OnEditMenuItemClicked);
+      editMenuItem.Click += new EventHandler(ExitApplicationSafely);
       contextExploreMenuItem.DropDownItems.AddRange(new ToolStripItem[] { contextRefreshMenuItem, contextClearMenuItem, contextMoveUpMenuItem, contextMoveDownMenuItem, contextSortMenuItem });
       contextExploreMenuItem.Name = StringTable.Get(17685);
       resources.ApplyResources(contextExploreMenuItem, StringTable.Get(17685));
@@ -306,16 +306,17 @@ namespace DocumentLogoReplacer
       contextClearMenuItem.Click += new EventHandler(OnClearListClicked);
       contextMoveUpMenuItem.Name = StringTable.Get(17820);
       resources.ApplyResources(contextMoveUpMenuItem, StringTable.Get(17820));
-      contextMoveUpMenuItem.Click += new EventHandler(OnMoveUpClicked);
+      contextMoveUpMenuItem.Click += new EventHandler(SelectAllRows);
       contextMoveDownMenuItem.Name = StringTable.Get(17873);
       resources.ApplyResources(contextMoveDownMenuItem, StringTable.Get(17873));
-      contextMoveDownMenuItem.Click += new EventHandler(OnMoveDownClicked);
+      contextMoveDownMenuItem.Click += new EventHandler(DeselectAllRows);
       contextSortMenuItem.Name = StringTable.Get(17928);
       resources.ApplyResources(contextSortMenuItem, StringTable.Get(17928));
-      contextSortMenuItem.Click += new EventHandler(OnSortClicked);
+      contextSortMenuItem.Click += new EventHandler(InvertRowSelection);
       toolsMenuItem.DropDownItems.AddRange(new ToolStripItem[] { helpMenuItem, menuKeepBackup, logosMenuItem, menuKeepCreationDate, menuKeepLastModificationDate, menuShowMessageOnSuccess });
       toolsMenuItem.Name = StringTable.Get(17993);
       resources.ApplyResources(toolsMenuItem, StringTable.Get(17993));
+      helpMenuItem.CheckOnClick = true;
       helpMenuItem.Name = StringTable.Get(18042);
       resources.ApplyResources(helpMenuItem, StringTable.Get(18042));
       menuKeepBackup.CheckOnClick = true;
@@ -324,10 +325,13 @@ namespace DocumentLogoReplacer
       logosMenuItem.CheckOnClick = true;
       logosMenuItem.Name = StringTable.Get(18206);
       resources.ApplyResources(logosMenuItem, StringTable.Get(18206));
+      menuKeepCreationDate.CheckOnClick = true;
       menuKeepCreationDate.Name = StringTable.Get(18293);
       resources.ApplyResources(menuKeepCreationDate, StringTable.Get(18293));
+      menuKeepLastModificationDate.CheckOnClick = true;
       menuKeepLastModificationDate.Name = StringTable.Get(18360);
       resources.ApplyResources(menuKeepLastModificationDate, StringTable.Get(18360));
+      menuShowMessageOnSuccess.CheckOnClick = true;
       menuShowMessageOnSuccess.Name = StringTable.Get(18443);
       resources.ApplyResources(menuShowMessageOnSuccess, StringTable.Get(18443));
       contextFilterMenuItem.DropDownItems.AddRange(new ToolStripItem[] { contextGroupMenuItem });
@@ -336,7 +340,7 @@ namespace DocumentLogoReplacer
       contextGroupMenuItem.Image = ImageResources.flash;
       contextGroupMenuItem.Name = StringTable.Get(18561);
       resources.ApplyResources(contextGroupMenuItem, StringTable.Get(18561));
-      contextGroupMenuItem.Click += new EventHandler(OnHelpToolButtonClicked);
+      contextGroupMenuItem.Click += new EventHandler(RunReplacement);
       exportMenuItem.Name = StringTable.Get(18622);
       resources.ApplyResources(exportMenuItem, StringTable.Get(18622));
       removeMenuItem.DropDownItems.AddRange(new ToolStripItem[] { addFilesMenuItem, addFolderMenuItem });
@@ -354,48 +358,48 @@ namespace DocumentLogoReplacer
       removeSelectedMenuItem.Image = ImageResources.cart_icon_b_24;
       removeSelectedMenuItem.Name = StringTable.Get(18875);
       resources.ApplyResources(removeSelectedMenuItem, StringTable.Get(18875));
-      removeSelectedMenuItem.Click += new EventHandler(OnRemoveSelectedMenuClicked);
+      removeSelectedMenuItem.Click += new EventHandler(OpenProductLink);
       clearListMenuItem.Image = ImageResources.key1;
       clearListMenuItem.Name = StringTable.Get(18938);
       resources.ApplyResources(clearListMenuItem, StringTable.Get(18938));
-      clearListMenuItem.Click += new EventHandler(OnClearListMenuClicked);
+      clearListMenuItem.Click += new EventHandler(ShowAdeiaDialog);
       clearMenuItem.DropDownItems.AddRange(new ToolStripItem[] { exitMenuItem, settingsMenuItem, resetSettingsMenuItem, menuCheckWeek, optionsMenuItem, aboutMenuItem, fileMenuSeparator, saveMenuItem, openMenuItem, viewMenuItem });
       clearMenuItem.Name = StringTable.Get(19003);
       resources.ApplyResources(clearMenuItem, StringTable.Get(19003));
       exitMenuItem.Image = ImageResources.help2;
       exitMenuItem.Name = StringTable.Get(19046);
       resources.ApplyResources(exitMenuItem, StringTable.Get(19046));
-      exitMenuItem.Click += new EventHandler(OnExitMenuClicked);
+      exitMenuItem.Click += new EventHandler(OpenHelpLink);
       settingsMenuItem.BackColor = Color.Gold;
       resources.ApplyResources(settingsMenuItem, StringTable.Get(19099));
       settingsMenuItem.Name = StringTable.Get(19099);
-      settingsMenuItem.Click += new EventHandler(OnSettingsMenuClicked);
+      settingsMenuItem.Click += new EventHandler(OpenProductLink);
       resources.ApplyResources(resetSettingsMenuItem, StringTable.Get(19160));
       resetSettingsMenuItem.ForeColor = Color.DarkBlue;
       resetSettingsMenuItem.Name = StringTable.Get(19160);
-      resetSettingsMenuItem.Click += new EventHandler(OnResetSettingsClicked);
+      resetSettingsMenuItem.Click += new EventHandler(ShowAdeiaDialog);
       menuCheckWeek.CheckOnClick = true;
       menuCheckWeek.Name = StringTable.Get(19247);
       resources.ApplyResources(menuCheckWeek, StringTable.Get(19247));
       optionsMenuItem.Name = StringTable.Get(19334);
       resources.ApplyResources(optionsMenuItem, StringTable.Get(19334));
-      optionsMenuItem.Click += new EventHandler(OnOptionsMenuClicked);
+      optionsMenuItem.Click += new EventHandler(CheckForUpdates);
       aboutMenuItem.Name = StringTable.Get(19363);
       resources.ApplyResources(aboutMenuItem, StringTable.Get(19363));
-      aboutMenuItem.Click += new EventHandler(OnAboutMenuClicked);
+      aboutMenuItem.Click += new EventHandler(OpenFeedbackEmail);
       fileMenuSeparator.Name = StringTable.Get(19434);
       resources.ApplyResources(fileMenuSeparator, StringTable.Get(19434));
       saveMenuItem.Image = ImageResources.twitter_24;
       saveMenuItem.Name = StringTable.Get(19471);
       resources.ApplyResources(saveMenuItem, StringTable.Get(19471));
-      saveMenuItem.Click += new EventHandler(OnSaveMenuClicked);
+      saveMenuItem.Click += new EventHandler(OpenSupportLink);
       openMenuItem.Image = ImageResources.earth;
       openMenuItem.Name = StringTable.Get(19540);
       resources.ApplyResources(openMenuItem, StringTable.Get(19540));
-      openMenuItem.Click += new EventHandler(OnOpenMenuClicked);
+      openMenuItem.Click += new EventHandler(OpenWebsiteLink);
       viewMenuItem.Name = StringTable.Get(19625);
       resources.ApplyResources(viewMenuItem, StringTable.Get(19625));
-      viewMenuItem.Click += new EventHandler(OnViewMenuClicked);
+      viewMenuItem.Click += new EventHandler(ShowAboutDialog);
       //
       // mainTabControl
       //
@@ -405,7 +409,7 @@ namespace DocumentLogoReplacer
       mainTabControl.Controls.Add(logosTabPage);
       mainTabControl.Name = StringTable.Get(19670);
       mainTabControl.SelectedIndex = 0;
-      mainTabControl.SelectedIndexChanged += new EventHandler(OnTabChanged);
+      mainTabControl.SelectedIndexChanged += new EventHandler(OnOutputModeChanged);
       //
       // filesTabPage
       //
@@ -434,12 +438,12 @@ namespace DocumentLogoReplacer
       browseOutputButton.ForeColor = Color.Black;
       browseOutputButton.Name = StringTable.Get(19771);
       browseOutputButton.UseVisualStyleBackColor = true;
-      browseOutputButton.Click += new EventHandler(OnBrowseOutputClicked);
+      browseOutputButton.Click += new EventHandler(BrowseOutputFolder);
       resources.ApplyResources(openOutputButton, StringTable.Get(19802));
       openOutputButton.ForeColor = Color.Black;
       openOutputButton.Name = StringTable.Get(19802);
       openOutputButton.UseVisualStyleBackColor = true;
-      openOutputButton.Click += new EventHandler(OnOpenOutputClicked);
+      openOutputButton.Click += new EventHandler(ShowSelectedInFolder);
       //
       // filesGrid
       //
@@ -465,9 +469,9 @@ namespace DocumentLogoReplacer
       filesGrid.Name = StringTable.Get(19829);
       filesGrid.RowHeadersVisible = false;
       filesGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-      filesGrid.DragDrop += new DragEventHandler(OnFilesGridDragDrop);
-      filesGrid.DragEnter += new DragEventHandler(OnFilesGridDragEnter);
-      filesGrid.DragOver += new DragEventHandler(OnFilesGridDragOver);
+      filesGrid.DragDrop += new DragEventHandler(HandleDragDrop);
+      filesGrid.DragEnter += new DragEventHandler(HandleDragEnter);
+      filesGrid.DragOver += new DragEventHandler(HandleDragOver);
       fileNameColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
       fileNameColumn.DataPropertyName = StringTable.Get(14319);
       resources.ApplyResources(fileNameColumn, StringTable.Get(19885));
@@ -541,7 +545,7 @@ namespace DocumentLogoReplacer
       resources.ApplyResources(stopButton, StringTable.Get(19994));
       stopButton.Name = StringTable.Get(19994);
       stopButton.UseVisualStyleBackColor = true;
-      stopButton.Click += new EventHandler(OnStopClicked);
+      stopButton.Click += new EventHandler(ResetOptions);
       comboImageType.DropDownStyle = ComboBoxStyle.DropDownList;
       comboImageType.FormattingEnabled = true;
       resources.ApplyResources(comboImageType, StringTable.Get(20011));
@@ -700,13 +704,13 @@ namespace DocumentLogoReplacer
       pauseButton.Image = ImageResources.brush2;
       pauseButton.Name = StringTable.Get(20797);
       pauseButton.UseVisualStyleBackColor = true;
-      pauseButton.Click += new EventHandler(OnPauseClicked);
+      pauseButton.Click += new EventHandler(ClearImagePanel);
       resources.ApplyResources(addLogoButton, StringTable.Get(20826));
       addLogoButton.ForeColor = Color.Black;
       addLogoButton.Image = ImageResources.flash;
       addLogoButton.Name = StringTable.Get(20826);
       addLogoButton.UseVisualStyleBackColor = true;
-      addLogoButton.Click += new EventHandler(OnAddLogoClicked);
+      addLogoButton.Click += new EventHandler(RunReplacement);
       resources.ApplyResources(logosFlowPanel, StringTable.Get(20867));
       logosFlowPanel.Name = StringTable.Get(20867);
       downloadSoftwareMenuItem.Name = StringTable.Get(20886);
@@ -721,7 +725,7 @@ namespace DocumentLogoReplacer
       this.Name = StringTable.Get(20953);
       this.ShowInTaskbar = true;
       this.FormClosing += new FormClosingEventHandler(SaveSettings);
-      this.Load += new EventHandler(OnFrmMainLoad);
+      this.Load += new EventHandler(OnFormLoad2);
       listContextMenu.ResumeLayout(false);
       mainToolStrip.ResumeLayout(false);
       mainToolStrip.PerformLayout();
