@@ -14,6 +14,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
 using DocumentLogoReplacer.Properties;
@@ -498,8 +499,9 @@ namespace DocumentLogoReplacer
                     String matchingFile = "";
                     for (int k = 0; k < outputFiles.Length; k++)
                     {
-                        // An image is never compared with its own file.
-                        if (outputFiles[k] != fWordImages[j].ImageFilepath)
+                        // An image is compared only with the files already shown, never with its
+                        // own file or with those of the images still to come in this report.
+                        if (!fWordImages.Skip(j).Any(w => w.ImageFilepath == outputFiles[k]))
                         {
                             // A duplicate file is deleted and its word image is attached to the
                             // control that already shows the matching file, e.g. two documents

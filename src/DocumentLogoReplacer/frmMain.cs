@@ -109,9 +109,9 @@ namespace DocumentLogoReplacer {
             {
                 if (grc.IndexOf(filesGrid.Rows[v[i].RowIndex]) < 0) grc.Add(filesGrid.Rows[v[i].RowIndex]);
             }
-            for (int i = 0; i < grc.Count; i++)
+            foreach (DataRow row in grc.ConvertAll(r => ((DataRowView)r.DataBoundItem).Row))
             {
-                filesGrid.Rows.Remove(grc[i]);
+                dt.Rows.Remove(row);
             }
             ListChanged = true;
         }
