@@ -56,7 +56,7 @@ namespace DocumentLogoReplacer
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "About";
             this.ResumeLayout(false);
         }

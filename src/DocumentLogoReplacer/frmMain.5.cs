@@ -86,10 +86,12 @@ namespace DocumentLogoReplacer
         }
 
         /// <summary>
-        /// Widens each combo's drop-down list so that its longest entry shows in full.
+        /// Fits the grid's columns to the listed documents and widens each combo's drop-down list
+        /// so that its longest entry shows in full.
         /// </summary>
         private void ResizeControls()
         {
+            filesGrid.AutoResizeColumns();
             foreach (ComboBox combo in new ComboBox[] { cmbOutputDir, cmbToImage, cmbToImage2, cmbToImage3, cmbToImage4, cmbFromImage, comboStartEnd, comboStartEnd2, comboStartEnd3, comboImageType, comboImageType2, comboImageType3 })
             {
                 foreach (object item in combo.Items)

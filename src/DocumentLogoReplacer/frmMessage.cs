@@ -43,7 +43,7 @@ namespace DocumentLogoReplacer
             this.Controls.Add(this.txtMsg);
             this.Controls.Add(this.btnOK);
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = Launcher.DialogHelper.AppTitle;
             this.ResumeLayout(false);
             this.PerformLayout();

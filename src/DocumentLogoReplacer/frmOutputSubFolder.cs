@@ -49,7 +49,7 @@ namespace DocumentLogoReplacer
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "New Subfolder";
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -64,7 +64,7 @@ namespace DocumentLogoReplacer
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Please wait...";
             this.ResumeLayout(false);
         }

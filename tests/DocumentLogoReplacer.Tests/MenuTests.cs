@@ -70,7 +70,7 @@ namespace DocumentLogoReplacer.Tests
         {
             Settings.Default.Reset();
             int port = FreePort();
-            Settings.Default.UpdateUrl = "http://127.0.0.1:" + port + "/version";
+            Settings.Default["UpdateUrl"] = "http://127.0.0.1:" + port + "/version";
             Assert.Contains("Could not check", Ui.Answer(() => UpdateHelper.CheckVersion(false)).Single());
             Assert.Empty(Ui.Answer(() => UpdateHelper.CheckVersion(true)));
 
