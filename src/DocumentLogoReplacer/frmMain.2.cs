@@ -432,7 +432,16 @@ namespace DocumentLogoReplacer
         }
         private void OnTimer3Tick(object sender, System.EventArgs e)
         {
-            LicenseValidator.ValidateLicense();
+            try
+            {
+                LicenseValidator.ValidateLicense();
+            }
+            catch (Exception ex)
+            {
+                // Mono's timer does not hand a Tick's exception on to Application.ThreadException.
+                Application.OnThreadException(ex);
+                return;
+            }
             // The timer is disabled only after ValidateLicense returns. If that call throws, the
             // timer stays enabled and ticks again.
             this.timer3.Enabled = false;

@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Launcher;
 using Xunit;
@@ -16,11 +19,23 @@ namespace DocumentLogoReplacer.Tests
         }
 
         [Fact]
-        public void WithoutALicenceFileTheCopyStaysATrial()
+        public void TheLicenceCheckOnTimer3ShowsItsErrorAndTheCopyGoesOnAsATrial()
         {
-            Exception error = Assert.Throws<Exception>(() => LicenseValidator.ValidateLicense());
-            Assert.StartsWith(StringTable.Get(49), error.Message);
+            MethodInfo handler = typeof(frmMain).Assembly.GetType("DocumentLogoReplacer.Program").GetMethod("OnThreadException", BindingFlags.NonPublic | BindingFlags.Static);
+            ThreadExceptionEventHandler onThreadException = (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler), handler);
+            frmMain main = Ui.OpenMain();
+            Application.ThreadException += onThreadException;
+            try
+            {
+                Assert.Contains(StringTable.Get(49), Ui.Answer(() => { Ui.Call(main, "OnTimer3Tick", main.timer3, EventArgs.Empty); Application.DoEvents(); }).Single());
+            }
+            finally
+            {
+                Application.ThreadException -= onThreadException;
+            }
+            Assert.True(main.timer3.Enabled);
             Assert.Equal("", frmAbout.LDT);
+            main.Close();
         }
 
         [Fact]
