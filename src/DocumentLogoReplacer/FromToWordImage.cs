@@ -1,8 +1,8 @@
 namespace DocumentLogoReplacer
 {
     /// <summary>
-    /// One image found in a Word document: where it lies, its number among the shapes there, and
-    /// the file it was extracted to.
+    /// One image found in a Word document: where it lies (for a header or footer, the section and
+    /// the header or footer), its number among the shapes there, and the file it was extracted to.
     /// </summary>
     public class FromToWordImage
     {
@@ -17,6 +17,8 @@ namespace DocumentLogoReplacer
         }
 
         public int ShapeNr = -1;
+        public int SectionNr = 1;
+        public int HeaderFooterNr = 1;
         public string WordFilepath = "";
         public string ImageFilepath = "";
         public FromToWordImageTypeEnum FromToWordImageType = FromToWordImageTypeEnum.DocumentInlineShape;

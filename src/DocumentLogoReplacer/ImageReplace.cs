@@ -165,7 +165,7 @@ namespace DocumentLogoReplacer
 
                                             pic = oShapes1.GetType().InvokeMember(Launcher.StringTable.Get(26482), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, oShapes1, new Object[] { ToFilepath, LinkToFile, SaveWithdocument, offsetRelH, offs, offsetRelV, offsetX, offsetY });
                                             oShapes1 = header.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, header, null);
-                                            shape = header.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, header, new Object[] { k });
+                                            shape = pic;
                                             shin = shape.GetType().InvokeMember(Launcher.StringTable.Get(26529), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, shape, null);
                                             shin.GetType().InvokeMember(Launcher.StringTable.Get(26550), System.Reflection.BindingFlags.SetProperty, null, shin, new Object[] { locktyp });
                                             shin.GetType().InvokeMember(Launcher.StringTable.Get(26575), System.Reflection.BindingFlags.SetProperty, null, shin, new Object[] { blackFormat });
@@ -259,7 +259,7 @@ namespace DocumentLogoReplacer
                                             pic = oShapes1.GetType().InvokeMember(Launcher.StringTable.Get(26482), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, oShapes1, new Object[] { ToFilepath, LinkToFile, SaveWithdocument, offsetRelH, offs, offsetRelV, offsetX, offsetY });
 
                                             oShapes1 = footer.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, footer, null);
-                                            shape = footer.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, footer, new Object[] { k });
+                                            shape = pic;
                                             shin = shape.GetType().InvokeMember(Launcher.StringTable.Get(26529), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, shape, null);
                                             shin.GetType().InvokeMember(Launcher.StringTable.Get(26550), System.Reflection.BindingFlags.SetProperty, null, shin, new Object[] { locktyp });
                                             shin.GetType().InvokeMember(Launcher.StringTable.Get(26575), System.Reflection.BindingFlags.SetProperty, null, shin, new Object[] { blackFormat });
@@ -406,7 +406,7 @@ namespace DocumentLogoReplacer
 
                                 pic = oShapes1.GetType().InvokeMember(Launcher.StringTable.Get(26482), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, oShapes1, new Object[] { ToFilepath, LinkToFile, SaveWithdocument, offsetRelH, offs, offsetRelV, offsetX, offsetY });
                                 oShapes1 = oDocument.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, oDocument, null);
-                                shape = oDocument.GetType().InvokeMember(Launcher.StringTable.Get(26516), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, oDocument, new Object[] { k });
+                                shape = pic;
                                 shin = shape.GetType().InvokeMember(Launcher.StringTable.Get(26529), System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.GetProperty, null, shape, null);
                                 shin.GetType().InvokeMember(Launcher.StringTable.Get(26550), System.Reflection.BindingFlags.SetProperty, null, shin, new Object[] { locktyp });
                                 shin.GetType().InvokeMember(Launcher.StringTable.Get(26575), System.Reflection.BindingFlags.SetProperty, null, shin, new Object[] { blackFormat });

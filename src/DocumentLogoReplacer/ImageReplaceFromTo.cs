@@ -135,12 +135,11 @@ namespace DocumentLogoReplacer
 
                                     for (int inl = 1; inl <= num; inl++)
                                     {
-                                        if (inl == st)
+                                        if (inl == st && si == wim.SectionNr && c == wim.HeaderFooterNr)
                                         {
                                             object oShapeItem = oRange.GetType().InvokeMember("InlineShapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oRange, new object[] { inl });
                                             object oHyperlink = oShapeItem.GetType().InvokeMember("Hyperlink", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
-                                            object oSetToRemove = oHyperlink.GetType().InvokeMember("TextToDisplay", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
-                                            oSetToRemove.GetType().InvokeMember("Text", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oSetToRemove, null);
+                                            object oSetToRemove = oHyperlink?.GetType().InvokeMember("TextToDisplay", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
 
                                             object oHyperlinkCount = oShapeItem.GetType().InvokeMember("Range", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
@@ -180,7 +179,7 @@ namespace DocumentLogoReplacer
                                     
                                     for (int shi = 1; shi <= num; shi++)
                                     {
-                                        if (shi == st)
+                                        if (shi == st && si == wim.SectionNr && c == wim.HeaderFooterNr)
                                         {
                                             object oShapeItem = oColumnItem.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oColumnItem, new object[] { shi });
                                             object oWrapFormat = oShapeItem.GetType().InvokeMember("WrapFormat", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
@@ -197,7 +196,7 @@ namespace DocumentLogoReplacer
                                             object oTop = oShapeItem.GetType().InvokeMember("Top", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                             object oWidth = oShapeItem.GetType().InvokeMember("Width", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                             object oHeigth = oShapeItem.GetType().InvokeMember("Height", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
-                                            object oRange2 = oShapeItem.GetType().InvokeMember("Range", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
+                                            object oRange2 = oShapeItem.GetType().InvokeMember("Anchor", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                             oShapeItem.GetType().InvokeMember("Delete", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
                                             object LockAnnotation = false;
@@ -216,7 +215,7 @@ namespace DocumentLogoReplacer
                                             }
                                             );
                                             oShapes = oColumnItem.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oColumnItem, null);
-                                            oShapeItem = oColumnItem.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oColumnItem, new object[] { shi });
+                                            oShapeItem = oShape3;
                                             oWrapFormat = oShapeItem.GetType().InvokeMember("WrapFormat", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
                                             oWrapFormat.GetType().InvokeMember(StringTable.Get(26550), BindingFlags.SetProperty, null, oWrapFormat, new object[] { oWrapValue1 });
@@ -262,12 +261,11 @@ namespace DocumentLogoReplacer
 
                                     for (int inl = 1; inl <= num; inl++)
                                     {
-                                        if (inl == st)
+                                        if (inl == st && si == wim.SectionNr && c == wim.HeaderFooterNr)
                                         {
                                             object oShapeItem = oRange.GetType().InvokeMember("InlineShapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oRange, new object[] { inl });
                                             object oHyperlink = oShapeItem.GetType().InvokeMember("Hyperlink", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
-                                            object oSetToRemove = oHyperlink.GetType().InvokeMember("TextToDisplay", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
-                                            oSetToRemove.GetType().InvokeMember("Text", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oSetToRemove, null);
+                                            object oSetToRemove = oHyperlink?.GetType().InvokeMember("TextToDisplay", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
 
                                             object oHyperlinkCount = oShapeItem.GetType().InvokeMember("Range", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
@@ -309,7 +307,7 @@ namespace DocumentLogoReplacer
                                     for (int shi = 1; shi <= num; shi++)
                                     {
 
-                                        if (shi == st)
+                                        if (shi == st && si == wim.SectionNr && c == wim.HeaderFooterNr)
                                         {
                                             object oShapeItem = oColumnItem.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oColumnItem, new object[] { shi });
                                             object oWrapFormat = oShapeItem.GetType().InvokeMember("WrapFormat", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
@@ -326,7 +324,7 @@ namespace DocumentLogoReplacer
                                             object oTop = oShapeItem.GetType().InvokeMember("Top", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                             object oWidth = oShapeItem.GetType().InvokeMember("Width", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                             object oHeigth = oShapeItem.GetType().InvokeMember("Height", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
-                                            object oRange2 = oShapeItem.GetType().InvokeMember("Range", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
+                                            object oRange2 = oShapeItem.GetType().InvokeMember("Anchor", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                             oShapeItem.GetType().InvokeMember("Delete", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
                                             object LockAnnotation = false;
@@ -345,7 +343,7 @@ namespace DocumentLogoReplacer
                                             }
                                             );
                                             oShapes = oColumnItem.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oColumnItem, null);
-                                            oShapeItem = oColumnItem.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oColumnItem, new object[] { shi });
+                                            oShapeItem = oShape3;
                                             oWrapFormat = oShapeItem.GetType().InvokeMember("WrapFormat", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
                                             oWrapFormat.GetType().InvokeMember(StringTable.Get(26550), BindingFlags.SetProperty, null, oWrapFormat, new object[] { oWrapValue1 });
@@ -390,8 +388,7 @@ namespace DocumentLogoReplacer
                             {
                                 object oShapeItem = oRange.GetType().InvokeMember("InlineShapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oRange, new object[] { inl });
                                 object oHyperlink = oShapeItem.GetType().InvokeMember("Hyperlink", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
-                                object oSetToRemove = oHyperlink.GetType().InvokeMember("TextToDisplay", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
-                                oSetToRemove.GetType().InvokeMember("Text", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oSetToRemove, null);
+                                object oSetToRemove = oHyperlink?.GetType().InvokeMember("TextToDisplay", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
 
                                 object oHyperlinkCount = oShapeItem.GetType().InvokeMember("Range", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
@@ -450,12 +447,12 @@ namespace DocumentLogoReplacer
                                 object oTop = oShapeItem.GetType().InvokeMember("Top", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                 object oWidth = oShapeItem.GetType().InvokeMember("Width", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                 object oHeigth = oShapeItem.GetType().InvokeMember("Height", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
-                                object oRange2 = oShapeItem.GetType().InvokeMember("Range", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
+                                object oRange2 = oShapeItem.GetType().InvokeMember("Anchor", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
                                 oShapeItem.GetType().InvokeMember(StringTable.Get(26780), BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
                                 object oHyperlink = oShapeItem.GetType().InvokeMember("Hyperlink", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
-                                object oSetToRemove = oHyperlink.GetType().InvokeMember("TextToDisplay", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
-                                oSetToRemove.GetType().InvokeMember("Delete", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oSetToRemove, null);
+                                object oSetToRemove = oHyperlink?.GetType().InvokeMember("TextToDisplay", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
+                                oHyperlink?.GetType().InvokeMember("Delete", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHyperlink, null);
 
                                 object LockAnnotation = false;
                                 object AddToRecentFiles = true;
@@ -473,7 +470,7 @@ namespace DocumentLogoReplacer
                                 }
                                 );
                                 oShapes = oDocuments.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oDocuments, null);
-                                oShapeItem = oDocuments.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oDocuments, new object[] { shi });
+                                oShapeItem = oShape3;
                                 oWrapFormat = oShapeItem.GetType().InvokeMember("WrapFormat", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oShapeItem, null);
 
                                 oWrapFormat.GetType().InvokeMember(StringTable.Get(26550), BindingFlags.SetProperty, null, oWrapFormat, new object[] { oWrapValue1 });
@@ -488,7 +485,7 @@ namespace DocumentLogoReplacer
                     }
                 }
 
-                object oQuit = oDocuments.GetType().InvokeMember("Quit", BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod | BindingFlags.IgnoreReturn, null, oDocuments, null);
+                object oQuit = oDocuments.GetType().InvokeMember("Save", BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod | BindingFlags.IgnoreReturn, null, oDocuments, null);
                 return true;
 
             }

@@ -85,6 +85,8 @@ namespace DocumentLogoReplacer
                             owim.ShapeNr = j;
                             owim.WordFilepath = filepath;
                             owim.FromToWordImageType = FromToWordImage.FromToWordImageTypeEnum.HeaderInlineShape;
+                            owim.SectionNr = iSec;
+                            owim.HeaderFooterNr = iTK;
 
                             Thread staThread = new Thread(SaveInlineShape);
                             staThread.SetApartmentState(ApartmentState.STA);
@@ -98,6 +100,9 @@ namespace DocumentLogoReplacer
                         for (int j = 1; j <= cshnr; j++)
                         {
                             shnr = oHeaderFooter.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHeaderFooter, new object[] { j });
+                            // Shapes spans all headers and footers: a shape is taken once, from the first section's header or footer that holds its anchor.
+                            object oAnchor = shnr.GetType().InvokeMember("Anchor", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, shnr, null);
+                            if (iSec > 1 || !Equals(oAnchor.GetType().InvokeMember("StoryType", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oAnchor, null), oRange.GetType().InvokeMember("StoryType", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oRange, null))) continue;
                             shnr.GetType().InvokeMember("Select", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, shnr, new object[] { true });
                             clp = ProcessingState.WordApplication.GetType().InvokeMember("Selection", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, ProcessingState.WordApplication, null);
                             clp.GetType().InvokeMember("Copy", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, clp, null);
@@ -106,6 +111,8 @@ namespace DocumentLogoReplacer
                             owim.ShapeNr = j;
                             owim.WordFilepath = filepath;
                             owim.FromToWordImageType = FromToWordImage.FromToWordImageTypeEnum.HeaderShape;
+                            owim.SectionNr = iSec;
+                            owim.HeaderFooterNr = iTK;
 
                             Thread staThread = new Thread(SaveInlineShape);
                             staThread.SetApartmentState(ApartmentState.STA);
@@ -136,6 +143,8 @@ namespace DocumentLogoReplacer
                             owim.ShapeNr = j;
                             owim.WordFilepath = filepath;
                             owim.FromToWordImageType = FromToWordImage.FromToWordImageTypeEnum.FooterInlineShape;
+                            owim.SectionNr = iSec;
+                            owim.HeaderFooterNr = iTK;
 
                             Thread staThread = new Thread(SaveInlineShape);
                             staThread.SetApartmentState(ApartmentState.STA);
@@ -149,6 +158,9 @@ namespace DocumentLogoReplacer
                         for (int j = 1; j <= cshnr; j++)
                         {
                             shnr = oHeaderFooter.GetType().InvokeMember("Shapes", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oHeaderFooter, new object[] { j });
+                            // Shapes spans all headers and footers: a shape is taken once, from the first section's header or footer that holds its anchor.
+                            object oAnchor = shnr.GetType().InvokeMember("Anchor", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, shnr, null);
+                            if (iSec > 1 || !Equals(oAnchor.GetType().InvokeMember("StoryType", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oAnchor, null), oRange.GetType().InvokeMember("StoryType", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oRange, null))) continue;
                             shnr.GetType().InvokeMember("Select", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, shnr, null);
                             clp = ProcessingState.WordApplication.GetType().InvokeMember("Selection", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, ProcessingState.WordApplication, null);
                             clp.GetType().InvokeMember("Copy", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, clp, null);
@@ -157,6 +169,8 @@ namespace DocumentLogoReplacer
                             owim.ShapeNr = j;
                             owim.WordFilepath = filepath;
                             owim.FromToWordImageType = FromToWordImage.FromToWordImageTypeEnum.FooterShape;
+                            owim.SectionNr = iSec;
+                            owim.HeaderFooterNr = iTK;
 
                             Thread staThread = new Thread(SaveInlineShape);
                             staThread.SetApartmentState(ApartmentState.STA);
@@ -252,6 +266,7 @@ namespace DocumentLogoReplacer
                             String filepath1 = System.IO.Path.Combine(DialogHelper.TempFolder, Guid.NewGuid().ToString() + ".Bmp");
                             ExtractedFilepaths.Add(filepath1);
                             bm.Save(filepath1);
+                            bm.Dispose();
 
                             FromToWordImage owim2 = owim as FromToWordImage;
                             owim2.ImageFilepath = filepath1;
@@ -286,11 +301,12 @@ namespace DocumentLogoReplacer
                     if (data.GetDataPresent(DataFormats.Bitmap))
                     {
                         
-                        Image docimg = (Image)data.GetData(DataFormats.Bitmap, true);
-                        Bitmap bm = new Bitmap(docimg);
+                        BitmapSource docimg = (BitmapSource)data.GetData(DataFormats.Bitmap, true);
+                        Bitmap bm = BitmapFromSource(docimg);
                         String filepath1 = Path.Combine(DialogHelper.TempFolder, Guid.NewGuid().ToString() + ".Bmp");
                         ExtractedFilepaths.Add(filepath1);
                         bm.Save(filepath1);
+                        bm.Dispose();
                         FromToWordImage owim2 = owim as FromToWordImage;
                         owim2.ImageFilepath = filepath1;
                         ExtractedFromToWordImages.Add(owim2);

@@ -40,7 +40,8 @@ namespace DocumentLogoReplacer
             return this.AddFile(filepath, password, "");
         }
         /// <summary>
-        /// Builds one row from the file's metadata and always returns true. FileInfo.Length throws
+        /// Builds one row from the file's metadata and returns true, or returns false without a row
+        /// for a file whose extension is not supported. FileInfo.Length throws
         /// FileNotFoundException for a path that no longer exists, so callers pass existing files
         /// (AddPaths checks File.Exists first). Nothing looks for a path already in the table, so
         /// adding the same file twice gives two rows.
@@ -48,6 +49,7 @@ namespace DocumentLogoReplacer
         public bool AddFile(string filepath, string password, string rootfolder)
         {
             string text = StringTable.Get(14313) + Path.GetExtension(filepath).ToLower() + StringTable.Get(14316);
+            if (DialogHelper.SupportedExtensions.IndexOf(text) < 0) return false;
             DataRow dataRow = this.dt.NewRow();
             FileInfo fileInfo = new FileInfo(filepath);
             // Integer division rounds down to whole kilobytes: a 2,047-byte file shows 1, and

@@ -423,7 +423,8 @@ namespace DocumentLogoReplacer
                 }
                 
                 // Mapping controls are rebuilt from scratch, so targets chosen before an
-                // extraction are dropped.
+                // extraction are dropped, and the old controls are disposed.
+                while (this.logosFlowPanel.Controls.Count > 0) this.logosFlowPanel.Controls[0].Dispose();
                 this.logosFlowPanel.Controls.Clear();
 
                 OperationStopped = false;

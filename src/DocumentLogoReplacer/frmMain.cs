@@ -74,6 +74,7 @@ namespace DocumentLogoReplacer {
                     {
                         frmError f = new frmError(ErrorFormatter.Format(StringTable.GetString(13823)), SilentAddErr);
                         DialogResult dlgr = f.ShowDialog(this);
+                        f.Dispose();
                     }
                 }
             }
@@ -96,6 +97,7 @@ namespace DocumentLogoReplacer {
                 {
                     frmError f = new frmError(ErrorFormatter.Format(StringTable.GetString(13823)), SilentAddErr);
                     DialogResult dlgr = f.ShowDialog(this);
+                    f.Dispose();
                 }
             }
             
@@ -141,6 +143,7 @@ namespace DocumentLogoReplacer {
                 {
                     frmError f = new frmError(ErrorFormatter.Format(StringTable.GetString(13823)), SilentAddErr);
                     DialogResult dlgr = f.ShowDialog(this);
+                    f.Dispose();
                 }
             }
         }
@@ -156,6 +159,7 @@ namespace DocumentLogoReplacer {
             {
                 frmError f = new frmError(ErrorFormatter.Format(StringTable.GetString(13823)), SilentAddErr);
                 DialogResult dlgr = f.ShowDialog(this);
+                f.Dispose();
             }
         }
 
@@ -169,6 +173,7 @@ namespace DocumentLogoReplacer {
             string s=null;
             while((s=sr.ReadLine())!=null)
             {
+                if(string.IsNullOrWhiteSpace(s)) continue;
                 if(s.StartsWith(StringTable.GetString(13974))) continue;
                 string filename=s;
                 string map="";
@@ -247,6 +252,7 @@ namespace DocumentLogoReplacer {
                     frmMessage frmm=new frmMessage();
                     frmm.txtMsg.Text=SilentAddErr;
                     frmm.ShowDialog();
+                    frmm.Dispose();
                 }
 
             }
@@ -263,6 +269,7 @@ namespace DocumentLogoReplacer {
                 frmMessage frmm=new frmMessage();
                 frmm.txtMsg.Text=SilentAddErr;
                 DialogResult Ret=frmm.ShowDialog();
+                frmm.Dispose();
             }
         }
 

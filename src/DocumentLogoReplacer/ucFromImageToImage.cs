@@ -52,6 +52,16 @@ namespace DocumentLogoReplacer
             this.ResumeLayout(false);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                picFromImage.Image?.Dispose();
+                picToImage.Image?.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         public void AddFromToWordImage(FromToWordImage fromToWordImage)
         {
             this.FromToWordImages.Add(fromToWordImage);

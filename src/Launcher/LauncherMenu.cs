@@ -212,6 +212,7 @@ namespace Launcher
 			var clickedItem=(ToolStripMenuItem)sender;
 			
 			var process = System.Diagnostics.Process.Start(clickedItem.Tag.ToString());
+			process?.Dispose();
 		}
 	}
 }

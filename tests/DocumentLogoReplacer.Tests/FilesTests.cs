@@ -38,7 +38,7 @@ namespace DocumentLogoReplacer.Tests
         {
             string folder = Ui.NewFolder();
             string doc = Ui.NewFile(folder, "b.docx");
-            string list = Ui.NewFile(folder, "list.txt", StringTable.Get(13974) + " a comment\nb.docx\nmissing.docx\n");
+            string list = Ui.NewFile(folder, "list.txt", StringTable.Get(13974) + " a comment\n\nb.docx\nmissing.docx\n");
             frmMain main = Ui.OpenMain();
             main.ImportList(list);
             Assert.Equal(new[] { doc }, Paths(main));
