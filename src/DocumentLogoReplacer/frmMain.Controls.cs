@@ -43,7 +43,7 @@ namespace DocumentLogoReplacer
         private void ResetOptions(object sender, EventArgs e)
         {
             checkHeader.Checked = false;
-            backupCheckBox.Checked = false;
+            checkFooter.Checked = false;
             checkBody.Checked = false;
 
             // Index 0 requires each combo to hold at least one item, since setting it on an empty
@@ -54,7 +54,7 @@ namespace DocumentLogoReplacer
 
             // NumericUpDown throws if 1 lies outside a control's Minimum to Maximum range.
             numericOrder1.Value = 1;
-            fromImageNumeric.Value = 1;
+            numericOrder2.Value = 1;
             numericOrder3.Value = 1;
 
             comboStartEnd.SelectedIndex = 0;
@@ -65,9 +65,9 @@ namespace DocumentLogoReplacer
             this.cmbToImage2.Text = "";
             this.cmbToImage3.Text = "";
 
-            this.logoPreview2.Image = null;
-            this.logoPreview1.Image = null;
-            this.logoPreview4.Image = null;
+            this.pictureBoxToImage.Image = null;
+            this.pictureBoxToImage2.Image = null;
+            this.pictureBoxToImage3.Image = null;
 
         }
 
@@ -101,7 +101,7 @@ namespace DocumentLogoReplacer
             }
         }
 
-        private void NoOpHandler(object sender, EventArgs e)
+        private void OnToolbarSeparatorClick(object sender, EventArgs e)
         {
         }
 

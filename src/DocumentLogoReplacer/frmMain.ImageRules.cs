@@ -16,7 +16,7 @@ namespace DocumentLogoReplacer
             Properties.Settings.Default.ImageStartEnd2 = comboStartEnd2.SelectedIndex;
             Properties.Settings.Default.ImageStartEnd3 = comboStartEnd3.SelectedIndex;
             Properties.Settings.Default.Header = checkHeader.Checked;
-            Properties.Settings.Default.Footer = backupCheckBox.Checked;
+            Properties.Settings.Default.Footer = checkFooter.Checked;
             Properties.Settings.Default.Body = checkBody.Checked;
             Properties.Settings.Default.FromTo = checkFromTo.Checked;
 
@@ -26,53 +26,53 @@ namespace DocumentLogoReplacer
             Properties.Settings.Default.ToImage4 = cmbToImage4.Text;
             Properties.Settings.Default.FromImage = cmbFromImage.Text;
             Properties.Settings.Default.Order1 = (int)numericOrder1.Value;
-            Properties.Settings.Default.Order2 = (int)fromImageNumeric.Value;
+            Properties.Settings.Default.Order2 = (int)numericOrder2.Value;
             Properties.Settings.Default.Order3 = (int)numericOrder3.Value;
             Properties.Settings.Default.ImageType = comboImageType.SelectedIndex;
             Properties.Settings.Default.ImageType2 = comboImageType2.SelectedIndex;
             Properties.Settings.Default.ImageType3 = comboImageType3.SelectedIndex;
             Properties.Settings.Default.KeepBackup = menuKeepBackup.Checked;
-            Properties.Settings.Default.ExploreDocumentOnFinish = logosMenuItem.Checked;
+            Properties.Settings.Default.ExploreDocumentOnFinish = menuExploreDocumentOnFinish.Checked;
             Properties.Settings.Default.CheckWeek = menuCheckWeek.Checked;
             Properties.Settings.Default.KeepCreationDate = menuKeepCreationDate.Checked;
             Properties.Settings.Default.KeepLastModificationDate = menuKeepLastModificationDate.Checked;
             Properties.Settings.Default.ShowMessageOnSucess = menuShowMessageOnSuccess.Checked;
-            Properties.Settings.Default.KeepFolderStructure = helpMenuItem.Checked;
+            Properties.Settings.Default.KeepFolderStructure = menuKeepFolderStructure.Checked;
             Properties.Settings.Default.OutputFolderIndex = cmbOutputDir.SelectedIndex;
             SaveWindowBounds();
         }
 
-        private void OnFormLoad(object sender, EventArgs e)
+        private void OnFooterOrderLabelClick(object sender, EventArgs e)
         {
 
         }
 
-        private void OnSettingsChanged(object sender, EventArgs e)
+        private void OnFooterPreviewClick(object sender, EventArgs e)
         {
 
         }
 
-        private void OnHelpClicked(object sender, EventArgs e)
+        private void OnFooterToImageLabelClick(object sender, EventArgs e)
         {
 
         }
 
-        private void OnAboutClicked(object sender, EventArgs e)
+        private void OnFooterStartEndChanged(object sender, EventArgs e)
         {
 
         }
 
-        private void OnExitClicked(object sender, EventArgs e)
+        private void OnFooterOrderChanged(object sender, EventArgs e)
         {
 
         }
 
-        private void OnOptionsClicked(object sender, EventArgs e)
+        private void OnTopLineLoad(object sender, EventArgs e)
         {
 
         }
 
-        private void OnLogClicked(object sender, EventArgs e)
+        private void OnHeaderStartEndChanged(object sender, EventArgs e)
         {
 
         }
@@ -101,11 +101,11 @@ namespace DocumentLogoReplacer
 
                 try
                 {
-                    logoPreview2.Image = null;
+                    pictureBoxToImage.Image = null;
                     Image img = Image.FromFile(dlg.FileName);
                     if (img != null)
                     {
-                        logoPreview2.Image = img;
+                        pictureBoxToImage.Image = img;
                     }
 
                 }
@@ -123,7 +123,7 @@ namespace DocumentLogoReplacer
             }
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                backupCheckBox.Checked = true;
+                checkFooter.Checked = true;
 
                 this.cmbToImage2.Text = dlg.FileName;
                 ImageLoader.SetImageFooterDimentions(dlg.FileName);
@@ -132,11 +132,11 @@ namespace DocumentLogoReplacer
 
                 try
                 {
-                    logoPreview1.Image = null;
+                    pictureBoxToImage2.Image = null;
                     Image img = Image.FromFile(dlg.FileName);
                     if (img != null)
                     {
-                        logoPreview1.Image = img;
+                        pictureBoxToImage2.Image = img;
                     }
                 }
                 catch { }
@@ -163,11 +163,11 @@ namespace DocumentLogoReplacer
 
                 try
                 {
-                    logoPreview4.Image = null;
+                    pictureBoxToImage3.Image = null;
                     Image img = Image.FromFile(dlg.FileName);
                     if (img != null)
                     {
-                        logoPreview4.Image = img;
+                        pictureBoxToImage3.Image = img;
                     }
                 }
                 catch { }
@@ -193,11 +193,11 @@ namespace DocumentLogoReplacer
 
                 try
                 {
-                    logoPreview3.Image = null;
+                    pictureBoxToImage4.Image = null;
                     Image img = Image.FromFile(dlg.FileName);
                     if (img != null)
                     {
-                        logoPreview3.Image = img;
+                        pictureBoxToImage4.Image = img;
                     }
                 }
                 catch { }
@@ -240,18 +240,18 @@ namespace DocumentLogoReplacer
             {
                 try
                 {
-                    logoPreview2.Image = null;
+                    pictureBoxToImage.Image = null;
                     Image img = Image.FromFile(cmbToImage.Text);
                     if (img != null)
                     {
-                        logoPreview2.Image = img;
+                        pictureBoxToImage.Image = img;
                     }
                 }
                 catch { }
             }
             else
             {
-                logoPreview2.Image = null;
+                pictureBoxToImage.Image = null;
             }
         }
 
@@ -261,18 +261,18 @@ namespace DocumentLogoReplacer
             {
                 try
                 {
-                    logoPreview1.Image = null;
+                    pictureBoxToImage2.Image = null;
                     Image img = Image.FromFile(cmbToImage2.Text);
                     if (img != null)
                     {
-                        logoPreview1.Image = img;
+                        pictureBoxToImage2.Image = img;
                     }
                 }
                 catch { }
             }
             else
             {
-                logoPreview1.Image = null;
+                pictureBoxToImage2.Image = null;
             }
         }
 
@@ -282,18 +282,18 @@ namespace DocumentLogoReplacer
             {
                 try
                 {
-                    logoPreview4.Image = null;
+                    pictureBoxToImage3.Image = null;
                     Image img = Image.FromFile(cmbToImage3.Text);
                     if (img != null)
                     {
-                        logoPreview4.Image = img;
+                        pictureBoxToImage3.Image = img;
                     }
                 }
                 catch { }
             }
             else
             {
-                logoPreview4.Image = null;
+                pictureBoxToImage3.Image = null;
             }
 
         }
@@ -304,22 +304,22 @@ namespace DocumentLogoReplacer
             {
                 try
                 {
-                    logoPreview3.Image = null;
+                    pictureBoxToImage4.Image = null;
                     Image img = Image.FromFile(cmbToImage4.Text);
                     if (img != null)
                     {
-                        logoPreview3.Image = img;
+                        pictureBoxToImage4.Image = img;
                     }
                 }
                 catch { }
             }
             else
             {
-                logoPreview3.Image = null;
+                pictureBoxToImage4.Image = null;
             }
         }
 
-        private void OnImagePanelResized(object sender, EventArgs e)
+        private void OnFromImagePreviewClick(object sender, EventArgs e)
         {
 
         }
@@ -380,40 +380,40 @@ namespace DocumentLogoReplacer
 
                 string oldRoot = dt.Rows[i][StringTable.Get(14396)].ToString();
 
-                string outPutExcelFile = "";
+                string outputFile = "";
 
-                if (lastErrorText.Trim() == ErrorFormatter.Format(StringTable.Get(14552)))
+                if (outputDirText.Trim() == ErrorFormatter.Format(StringTable.Get(14552)))
                 {
                     string dir = Path.GetDirectoryName(f);
-                    outPutExcelFile = Path.Combine(dir, Path.GetFileNameWithoutExtension(f) + StringTable.Get(15760) + Path.GetExtension(f));
+                    outputFile = Path.Combine(dir, Path.GetFileNameWithoutExtension(f) + StringTable.Get(15760) + Path.GetExtension(f));
                 }
-                else if (lastErrorText.StartsWith(ErrorFormatter.Format(StringTable.Get(15779)) + StringTable.Get(13794)))
+                else if (outputDirText.StartsWith(ErrorFormatter.Format(StringTable.Get(15779)) + StringTable.Get(13794)))
                 {
                     string rootpart = ErrorFormatter.Format(StringTable.Get(15779)) + StringTable.Get(13794);
                     int len = rootpart.Length;
-                    string part = lastErrorText.Substring(len);
-                    outPutExcelFile = Path.Combine(Path.GetDirectoryName(f) + StringTable.Get(11961) + part, Path.GetFileName(f));
+                    string part = outputDirText.Substring(len);
+                    outputFile = Path.Combine(Path.GetDirectoryName(f) + StringTable.Get(11961) + part, Path.GetFileName(f));
                 }
-                else if (lastErrorText.Trim() == ErrorFormatter.Format(StringTable.Get(14599)))
+                else if (outputDirText.Trim() == ErrorFormatter.Format(StringTable.Get(14599)))
                 {
-                    outPutExcelFile = f;
+                    outputFile = f;
                 }
                 else
                 {
                     if (oldRoot != string.Empty && Properties.Settings.Default.KeepFolderStructure)
                     {
                         string partToAdd = Path.GetDirectoryName(f).Substring(oldRoot.Length);
-                        string p = lastErrorText + partToAdd;
-                        outPutExcelFile = Path.Combine(p, Path.GetFileName(f));
+                        string p = outputDirText + partToAdd;
+                        outputFile = Path.Combine(p, Path.GetFileName(f));
 
-                        if (!Directory.Exists(Path.GetDirectoryName(outPutExcelFile)))
+                        if (!Directory.Exists(Path.GetDirectoryName(outputFile)))
                         {
-                            System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(Path.GetDirectoryName(outPutExcelFile));
+                            System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(Path.GetDirectoryName(outputFile));
                         }
                     }
                     else
                     {
-                        outPutExcelFile = Path.Combine(lastErrorText, Path.GetFileName(f));
+                        outputFile = Path.Combine(outputDirText, Path.GetFileName(f));
                     }
                 }
 
@@ -424,18 +424,18 @@ namespace DocumentLogoReplacer
                 }
 
                 // The rules work on the output document, which starts as a copy of the source.
-                if (outPutExcelFile != f)
+                if (outputFile != f)
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(outPutExcelFile));
-                    File.Copy(f, outPutExcelFile, true);
+                    Directory.CreateDirectory(Path.GetDirectoryName(outputFile));
+                    File.Copy(f, outputFile, true);
                 }
-                outputFiles.Add(outPutExcelFile);
+                outputFiles.Add(outputFile);
 
                 for (int d = 0; d < ImageReplaces.Count; d++)
                 {
                     ImageReplaces[d].err = "";
 
-                    ImageReplaces[d].PerformReplace(dt.Rows[i][StringTable.Get(14336)].ToString(), outPutExcelFile);
+                    ImageReplaces[d].PerformReplace(dt.Rows[i][StringTable.Get(14336)].ToString(), outputFile);
 
                     if (ImageReplaces[d].err != string.Empty)
                     {

@@ -65,9 +65,7 @@ namespace DocumentLogoReplacer
                 this.ImageReplaces.Add(imgReplace);
             }
 
-            // backupCheckBox, despite its name, switches the footer rule on, which reads the
-            // combos and numeric control that belong to the footer.
-            if (this.backupCheckBox.Checked)
+            if (this.checkFooter.Checked)
             {
                 ImageReplace imgReplace = new ImageReplace();
                 imgReplace.ReplaceType = ImageReplace.ReplaceTypeEnum.Footer;
@@ -75,7 +73,7 @@ namespace DocumentLogoReplacer
                         ? ImageReplace.ImageTypeEnum.Both
                         : ImageReplace.ImageTypeEnum.InlineShape;
                 imgReplace.ToFilepath = this.cmbToImage2.Text;
-                imgReplace.FromImageOrder = (int)fromImageNumeric.Value;
+                imgReplace.FromImageOrder = (int)numericOrder2.Value;
                 imgReplace.FromStart = comboStartEnd2.SelectedIndex == 0;
                 this.ImageReplaces.Add(imgReplace);
             }
@@ -100,7 +98,7 @@ namespace DocumentLogoReplacer
                 DialogHelper.ShowMessage(StringTable.Get(15864));
                 return;
             }
-            else if (this.backupCheckBox.Checked && !File.Exists((string)cmbToImage2.Text))
+            else if (this.checkFooter.Checked && !File.Exists((string)cmbToImage2.Text))
             {
                 DialogHelper.ShowMessage(StringTable.Get(15955));
                 return;
@@ -114,7 +112,7 @@ namespace DocumentLogoReplacer
             bool fromToReplace = false;
             int progressMax = 0;
 
-            if (this.checkHeader.Checked || this.backupCheckBox.Checked || this.checkBody.Checked)
+            if (this.checkHeader.Checked || this.checkFooter.Checked || this.checkBody.Checked)
             {
                 // This adds one step per document per area rule, e.g. 10 grid rows with header and
                 // body checked gives 20.
@@ -139,7 +137,7 @@ namespace DocumentLogoReplacer
             }
 
             // The run needs at least one area rule or one mapping with a target.
-            if (!this.checkHeader.Checked && !this.backupCheckBox.Checked && !this.checkBody.Checked && !fromToReplace)
+            if (!this.checkHeader.Checked && !this.checkFooter.Checked && !this.checkBody.Checked && !fromToReplace)
             {
                 DialogHelper.ShowMessage(StringTable.Get(16151));
                 return;
@@ -147,7 +145,7 @@ namespace DocumentLogoReplacer
 
             try
             {
-                lastErrorText = this.cmbOutputDir.Text;
+                outputDirText = this.cmbOutputDir.Text;
                 backupEnabled = this.menuKeepBackup.Checked;
                 
                 FirstOutputDocument = "";
@@ -204,9 +202,7 @@ namespace DocumentLogoReplacer
                     DialogHelper.ShowMessage(StringTable.Get(16350));
                 }
 
-                // logosMenuItem, despite its name, decides whether OpenOutputDocument runs after
-                // the operation, whatever its outcome.
-                if (this.logosMenuItem.Checked)
+                if (this.menuExploreDocumentOnFinish.Checked)
                 {
                     OpenOutputDocument();
                 }
@@ -355,7 +351,7 @@ namespace DocumentLogoReplacer
             }
         }
 
-        private void OnOutputModeChanged(object o, EventArgs e)
+        private void OnTabChanged(object o, EventArgs e)
         {
             // Extraction runs again only when tab index 2 is shown and ListChanged is set, and
             // clearing the flag keeps later tab switches from repeating it.

@@ -1,6 +1,6 @@
 /*
  * Keeps a queue of documents in a DataTable that is bound to the file grid, and restores the
- * form's controls and options from Settings.Default. OnFormLoad2 first runs InitializeMainForm,
+ * form's controls and options from Settings.Default. OnFormLoad first runs InitializeMainForm,
  * which binds the grid, builds the title, language and launcher menus, restores window bounds and
  * fills the option combos. It then passes any startup paths to AddPaths. AddPaths sends existing
  * files to AddFile and directories to AddFolder, which filters by extension before calling AddFile
@@ -23,7 +23,7 @@ namespace DocumentLogoReplacer
         /// <summary>
         /// Event handler that only delegates to HelpLinks.Open and uses neither sender nor e.
         /// </summary>
-        private void RunStartupAction(object sender, System.EventArgs e)
+        private void OnShareEmailClicked(object sender, System.EventArgs e)
         {
             HelpLinks.Open();
         }
@@ -200,11 +200,11 @@ namespace DocumentLogoReplacer
             this.UpdateTitle();
             this.BuildLanguageMenu();
             LauncherMenu launcherMenu = new LauncherMenu();
-            // LauncherMenu puts its entries under exportMenuItem.
-            launcherMenu.BuildMenu(this.exportMenuItem);
+            // LauncherMenu puts its entries under otherProgramsMenuItem.
+            launcherMenu.BuildMenu(this.otherProgramsMenuItem);
             this.RestoreWindowBounds();
             this.LoadOutputDirOptions();
-            this.helpMenuItem.Checked = Settings.Default.KeepFolderStructure;
+            this.menuKeepFolderStructure.Checked = Settings.Default.KeepFolderStructure;
             ImageLoader.Prepare1();
             ImageLoader.Prepare2();
             ImageLoader.Prepare3();
@@ -225,7 +225,7 @@ namespace DocumentLogoReplacer
             ImageLoader.LoadToImage4();
             ImageLoader.LoadFromImage();
             this.checkHeader.Checked = Settings.Default.Header;
-            this.backupCheckBox.Checked = Settings.Default.Footer;
+            this.checkFooter.Checked = Settings.Default.Footer;
             this.checkBody.Checked = Settings.Default.Body;
             this.checkFromTo.Checked = Settings.Default.FromTo;
             this.cmbToImage.Text = Settings.Default.ToImage;
@@ -236,7 +236,7 @@ namespace DocumentLogoReplacer
             // NumericUpDown.Value throws ArgumentOutOfRangeException when the saved order lies
             // outside the control's Minimum and Maximum.
             this.numericOrder1.Value = (decimal)Settings.Default.Order1;
-            this.fromImageNumeric.Value = (decimal)Settings.Default.Order2;
+            this.numericOrder2.Value = (decimal)Settings.Default.Order2;
             this.numericOrder3.Value = (decimal)Settings.Default.Order3;
             this.comboImageType.Items.Add(ErrorFormatter.Translate(StringTable.Get(15238)));
             this.comboImageType.Items.Add(ErrorFormatter.Translate(StringTable.Get(15263)));
@@ -249,14 +249,14 @@ namespace DocumentLogoReplacer
             this.comboImageType.SelectedIndex = Math.Min(Settings.Default.ImageType, 1);
             this.comboImageType2.SelectedIndex = Math.Min(Settings.Default.ImageType2, 1);
             this.comboImageType3.SelectedIndex = Math.Min(Settings.Default.ImageType3, 1);
-            this.importListMenuItem.Visible = frmPurchase.RenMove;
+            this.buyMenuItem.Visible = frmPurchase.RenMove;
             // The saved price is appended only when one is set and the text doesn't already end
             // with it, so running this again doesn't repeat it.
-            if (Settings.Default.Price != string.Empty && !this.removeSelectedMenuItem.Text.EndsWith(Settings.Default.Price))
+            if (Settings.Default.Price != string.Empty && !this.buyNowMenuItem.Text.EndsWith(Settings.Default.Price))
             {
-                this.removeSelectedMenuItem.Text = this.removeSelectedMenuItem.Text + StringTable.Get(13801) + Settings.Default.Price;
+                this.buyNowMenuItem.Text = this.buyNowMenuItem.Text + StringTable.Get(13801) + Settings.Default.Price;
             }
-            this.logosMenuItem.Checked = Settings.Default.ExploreDocumentOnFinish;
+            this.menuExploreDocumentOnFinish.Checked = Settings.Default.ExploreDocumentOnFinish;
             this.menuCheckWeek.Checked = Settings.Default.CheckWeek;
             this.menuKeepCreationDate.Checked = Settings.Default.KeepCreationDate;
             this.menuKeepLastModificationDate.Checked = Settings.Default.KeepLastModificationDate;
@@ -354,15 +354,15 @@ namespace DocumentLogoReplacer
                     toolStripMenuItem.Checked = true;
                 }
                 toolStripMenuItem.Click += new EventHandler(this.OnLanguageMenuClick);
-                // Languages at indexes 0 to 24 go under addFilesMenuItem and the rest under
-                // addFolderMenuItem. With 30 languages, five land in the second list.
+                // Languages at indexes 0 to 24 go under languagesMenuItem and the rest under
+                // moreLanguagesMenuItem. With 30 languages, five land in the second list.
                 if (i < 25)
                 {
-                    int num = this.addFilesMenuItem.DropDownItems.Add(toolStripMenuItem);
+                    int num = this.languagesMenuItem.DropDownItems.Add(toolStripMenuItem);
                 }
                 else
                 {
-                    int num2 = this.addFolderMenuItem.DropDownItems.Add(toolStripMenuItem);
+                    int num2 = this.moreLanguagesMenuItem.DropDownItems.Add(toolStripMenuItem);
                 }
             }
         }
@@ -375,9 +375,9 @@ namespace DocumentLogoReplacer
             // Both drop-downs are walked because the clicked entry can sit in either. The casts
             // expect every drop-down item to be a ToolStripMenuItem; any other item type would
             // throw InvalidCastException.
-            for (int i = 0; i < this.addFilesMenuItem.DropDownItems.Count; i++)
+            for (int i = 0; i < this.languagesMenuItem.DropDownItems.Count; i++)
             {
-                ToolStripMenuItem toolStripMenuItem2 = (ToolStripMenuItem)this.addFilesMenuItem.DropDownItems[i];
+                ToolStripMenuItem toolStripMenuItem2 = (ToolStripMenuItem)this.languagesMenuItem.DropDownItems[i];
                 if (toolStripMenuItem2 == toolStripMenuItem)
                 {
                     toolStripMenuItem2.Checked = true;
@@ -387,9 +387,9 @@ namespace DocumentLogoReplacer
                     toolStripMenuItem2.Checked = false;
                 }
             }
-            for (int j = 0;j < this.addFolderMenuItem.DropDownItems.Count; j++)
+            for (int j = 0;j < this.moreLanguagesMenuItem.DropDownItems.Count; j++)
             {
-                ToolStripMenuItem toolStripMenuItem2 = (ToolStripMenuItem)this.addFolderMenuItem.DropDownItems[j];
+                ToolStripMenuItem toolStripMenuItem2 = (ToolStripMenuItem)this.moreLanguagesMenuItem.DropDownItems[j];
                 if (toolStripMenuItem2 == toolStripMenuItem)
                 {
                     toolStripMenuItem2.Checked = true;
@@ -457,7 +457,7 @@ namespace DocumentLogoReplacer
             frmAdeia frmAdeia = new frmAdeia();
             frmAdeia.ShowDialog();
         }
-        private void OnFormLoad2(object sender, System.EventArgs e)
+        private void OnFormLoad(object sender, System.EventArgs e)
         {
             // Controls are initialised before startup arguments are queued, so rows from AddPaths
             // land in the table already bound to the grid.

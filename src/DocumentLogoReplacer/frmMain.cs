@@ -34,7 +34,7 @@ namespace DocumentLogoReplacer {
         public bool OperationPaused = false;
 
         public string Err = "";
-        string lastErrorText = "";
+        string outputDirText = "";
         bool backupEnabled = false;
         public List<ImageReplace> ImageReplaces = new List<ImageReplace>();
         public List<ImageReplaceFromTo> ImageReplacesFromTo = new List<ImageReplaceFromTo>();
@@ -273,55 +273,55 @@ namespace DocumentLogoReplacer {
             }
         }
 
-        private void OnShowAboutClicked(object sender, EventArgs e)
+        private void OnShareFacebookClicked(object sender, EventArgs e)
         {
             HelpLinks.ShowAbout();
         }
 
-        private void OnOpenProductPageClicked(object sender, EventArgs e)
+        private void OnShareTwitterClicked(object sender, EventArgs e)
         {
             HelpLinks.OpenProductPage();
         }
 
-        private void OnCheckUpdatesClicked(object sender, EventArgs e)
+        private void OnShareGooglePlusClicked(object sender, EventArgs e)
         {
             HelpLinks.CheckForUpdates();
         }
 
-        private void OnShowLicenseClicked(object sender, EventArgs e)
+        private void OnShareLinkedInClicked(object sender, EventArgs e)
         {
             HelpLinks.ShowLicense();
         }
 
         MenuStrip mainMenuStrip;
         ToolStripMenuItem fileMenuItem;
-        ToolStripMenuItem editMenuItem;
-        ToolStripMenuItem toolsMenuItem;
-        ToolStripMenuItem helpMenuItem;
-        ToolStripMenuItem exportMenuItem;
-        ToolStripMenuItem removeMenuItem;
-        ToolStripMenuItem clearMenuItem;
         ToolStripMenuItem exitMenuItem;
-        ToolStripMenuItem viewMenuItem;
         ToolStripMenuItem optionsMenuItem;
-        ToolStripSeparator fileMenuSeparator;
-        ToolStripMenuItem saveMenuItem;
-        ToolStripMenuItem openMenuItem;
+        ToolStripMenuItem menuKeepFolderStructure;
+        ToolStripMenuItem otherProgramsMenuItem;
+        ToolStripMenuItem languageMenuItem;
+        ToolStripMenuItem helpMenuItem;
+        ToolStripMenuItem helpContentsMenuItem;
+        ToolStripMenuItem aboutMenuItem;
+        ToolStripMenuItem checkUpdatesMenuItem;
+        ToolStripSeparator helpMenuSeparator;
+        ToolStripMenuItem supportMenuItem;
+        ToolStripMenuItem websiteMenuItem;
         ToolStrip mainToolStrip;
         public ToolStripSplitButton tsdbAddFile;
-        ToolStripButton saveListButton;
-        ToolStripButton openListButton;
+        ToolStripButton removeSelectedButton;
+        ToolStripButton clearListButton;
         ToolStripSeparator toolbarSeparator1;
         public ToolStripSplitButton tsdbAddFolder;
         public ToolStripSplitButton tsdbImportList;
-        ToolStripDropDownButton exportDropDownButton;
-        ToolStripMenuItem exportImagesMenuItem;
-        ToolStripMenuItem exportListMenuItem;
-        ToolStripMenuItem exportReportMenuItem;
-        ToolStripMenuItem exportLogMenuItem;
-        ToolStripMenuItem exportSettingsMenuItem;
+        ToolStripDropDownButton shareDropDownButton;
+        ToolStripMenuItem shareFacebookMenuItem;
+        ToolStripMenuItem shareTwitterMenuItem;
+        ToolStripMenuItem shareGooglePlusMenuItem;
+        ToolStripMenuItem shareLinkedInMenuItem;
+        ToolStripMenuItem shareEmailMenuItem;
         ToolStripSeparator toolbarSeparator2;
-        ToolStripButton helpToolButton;
+        ToolStripButton replaceImagesButton;
         TabControl mainTabControl;
         TabPage filesTabPage;
         GroupBox outputGroupBox;
@@ -331,51 +331,51 @@ namespace DocumentLogoReplacer {
         DataGridView filesGrid;
         TabPage settingsTabPage;
         DataGridViewTextBoxColumn fileNameColumn;
+        DataGridViewTextBoxColumn sizeColumn;
+        DataGridViewTextBoxColumn dateColumn;
         DataGridViewTextBoxColumn filePathColumn;
-        DataGridViewTextBoxColumn statusColumn;
-        DataGridViewTextBoxColumn logoColumn;
         FolderBrowserDialog folderBrowserDialog;
         OpenFileDialog openFileDialog;
         public System.Windows.Forms.Timer timer1;
         public System.Windows.Forms.Timer timer2;
         public System.Windows.Forms.Timer timer3;
-        ToolStripMenuItem addFilesMenuItem;
-        ToolStripMenuItem addFolderMenuItem;
-        ToolStripMenuItem importListMenuItem;
-        ToolStripMenuItem removeSelectedMenuItem;
-        ToolStripMenuItem clearListMenuItem;
-        ToolStripMenuItem settingsMenuItem;
-        ToolStripMenuItem resetSettingsMenuItem;
-        ToolStripMenuItem aboutMenuItem;
+        ToolStripMenuItem languagesMenuItem;
+        ToolStripMenuItem moreLanguagesMenuItem;
+        ToolStripMenuItem buyMenuItem;
+        ToolStripMenuItem buyNowMenuItem;
+        ToolStripMenuItem enterKeyMenuItem;
+        ToolStripMenuItem helpBuyMenuItem;
+        ToolStripMenuItem helpEnterKeyMenuItem;
+        ToolStripMenuItem feedbackMenuItem;
         NiceLine topLine;
-        Button browseLogoButton;
-        PictureBox logoPreview1;
-        Label fromImageLabel;
+        Button browseToImage2Button;
+        PictureBox pictureBoxToImage2;
+        Label footerToImageLabel;
         ComboBox comboStartEnd2;
-        NumericUpDown fromImageNumeric;
-        Label toImageLabel1;
+        NumericUpDown numericOrder2;
+        Label footerOrderLabel;
         NiceLine middleLine;
-        Button browseLogo2Button;
-        PictureBox logoPreview2;
-        Label toImageLabel2;
+        Button browseToImageButton;
+        PictureBox pictureBoxToImage;
+        Label headerToImageLabel;
         ComboBox comboStartEnd;
         NumericUpDown numericOrder1;
-        Label toImageLabel3;
-        Label toImageLabel4;
-        PictureBox logoPreview3;
-        Button browseLogo3Button;
+        Label headerOrderLabel;
+        Label toLabel;
+        PictureBox pictureBoxToImage4;
+        Button browseFromImageButton;
         Label fromLabel;
-        Button resetPositionButton;
+        Button browseToImage4Button;
         CheckBox checkFromTo;
         NiceLine bottomLine;
-        Label sizeLabel;
-        Button browseLogo4Button;
-        PictureBox logoPreview4;
+        Label bodyToImageLabel;
+        Button browseToImage3Button;
+        PictureBox pictureBoxToImage3;
         ComboBox comboStartEnd3;
         NumericUpDown numericOrder3;
-        Label positionLabel;
+        Label bodyOrderLabel;
         CheckBox checkBody;
-        CheckBox backupCheckBox;
+        CheckBox checkFooter;
         CheckBox checkHeader;
         public ComboBox cmbToImage4;
         public ComboBox cmbToImage;
@@ -385,36 +385,36 @@ namespace DocumentLogoReplacer {
         PictureBox pictureBoxFromImage;
         BackgroundWorker mainWorker;
         ComboBox comboImageType;
-        Label qualityLabel;
+        Label headerImageTypeLabel;
         ComboBox comboImageType2;
-        Label formatLabel;
+        Label footerImageTypeLabel;
         ComboBox comboImageType3;
-        Label sizeDescLabel;
+        Label bodyImageTypeLabel;
         ToolStripMenuItem menuKeepBackup;
         TabPage logosTabPage;
         FlowLayoutPanel logosFlowPanel;
         BackgroundWorker logosWorker;
-        Button addLogoButton;
-        ToolStripMenuItem logosMenuItem;
+        Button replaceLogosButton;
+        ToolStripMenuItem menuExploreDocumentOnFinish;
         Label statusLabel;
         ContextMenuStrip listContextMenu;
-        ToolStripMenuItem contextRemoveMenuItem;
         ToolStripMenuItem contextOpenMenuItem;
-        ToolStripMenuItem contextCopyMenuItem;
-        ToolStripMenuItem contextPathMenuItem;
-        ToolStripMenuItem contextSelectAllMenuItem;
-        ToolStripMenuItem contextPropertiesMenuItem;
-        ToolStripSeparator contextSeparator;
         ToolStripMenuItem contextExploreMenuItem;
-        ToolStripMenuItem contextRefreshMenuItem;
-        ToolStripMenuItem contextClearMenuItem;
-        ToolStripMenuItem contextMoveUpMenuItem;
-        ToolStripMenuItem contextMoveDownMenuItem;
-        ToolStripMenuItem contextSortMenuItem;
-        ToolStripMenuItem contextFilterMenuItem;
-        ToolStripMenuItem contextGroupMenuItem;
-        Button stopButton;
-        Button pauseButton;
+        ToolStripMenuItem contextCopyMenuItem;
+        ToolStripMenuItem addFilesMenuItem;
+        ToolStripMenuItem addFolderMenuItem;
+        ToolStripMenuItem importListMenuItem;
+        ToolStripSeparator fileMenuSeparator;
+        ToolStripMenuItem editMenuItem;
+        ToolStripMenuItem removeSelectedMenuItem;
+        ToolStripMenuItem clearListMenuItem;
+        ToolStripMenuItem selectAllMenuItem;
+        ToolStripMenuItem selectNoneMenuItem;
+        ToolStripMenuItem invertSelectionMenuItem;
+        ToolStripMenuItem actionMenuItem;
+        ToolStripMenuItem replaceImagesMenuItem;
+        Button resetButton;
+        Button clearLogosButton;
         ToolStripMenuItem menuCheckWeek;
         ToolStripMenuItem menuKeepCreationDate;
         ToolStripMenuItem menuKeepLastModificationDate;

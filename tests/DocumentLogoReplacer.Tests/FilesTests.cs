@@ -52,7 +52,7 @@ namespace DocumentLogoReplacer.Tests
             string folder = Ui.NewFolder();
             frmMain main = Ui.OpenMain();
             main.AddFile(Ui.NewFile(folder, "a.docx"));
-            ToolStripButton clear = Ui.Field<ToolStripButton>(main, "openListButton");
+            ToolStripButton clear = Ui.Field<ToolStripButton>(main, "clearListButton");
             Ui.Answer(() => clear.PerformClick(), DialogResult.No);
             Assert.Equal(1, main.dt.Rows.Count);
             List<string> said = Ui.Answer(() => clear.PerformClick(), DialogResult.Yes);
@@ -71,14 +71,14 @@ namespace DocumentLogoReplacer.Tests
             DataGridView grid = Ui.Field<DataGridView>(main, "filesGrid");
             grid.ClearSelection();
             grid.Rows[1].Selected = true;
-            Ui.Field<ToolStripButton>(main, "saveListButton").PerformClick();
+            Ui.Field<ToolStripButton>(main, "removeSelectedButton").PerformClick();
             Assert.Equal(new[] { a, c }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[StringTable.Get(19946)].Value));
-            Ui.Field<ToolStripMenuItem>(main, "contextMoveUpMenuItem").PerformClick();
+            Ui.Field<ToolStripMenuItem>(main, "selectAllMenuItem").PerformClick();
             Assert.Equal(2, grid.SelectedRows.Count);
-            Ui.Field<ToolStripMenuItem>(main, "contextMoveDownMenuItem").PerformClick();
+            Ui.Field<ToolStripMenuItem>(main, "selectNoneMenuItem").PerformClick();
             Assert.Equal(0, grid.SelectedRows.Count);
             grid.Rows[1].Selected = true;
-            Ui.Field<ToolStripMenuItem>(main, "contextSortMenuItem").PerformClick();
+            Ui.Field<ToolStripMenuItem>(main, "invertSelectionMenuItem").PerformClick();
             Assert.True(grid.Rows[0].Selected && !grid.Rows[1].Selected);
             main.Close();
         }

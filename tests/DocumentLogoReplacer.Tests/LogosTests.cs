@@ -58,7 +58,7 @@ namespace DocumentLogoReplacer.Tests
 
             main.AddFile(Ui.NewFile(folder, "a.docx"));
             choices[0].ToImageFilepath = blue;
-            string said = Ui.Answer(() => Ui.Field<Button>(main, "addLogoButton").PerformClick()).Single();
+            string said = Ui.Answer(() => Ui.Field<Button>(main, "replaceLogosButton").PerformClick()).Single();
             Assert.Contains("doc0.docx", said);
             Assert.Contains("doc1.docx", said);
             Assert.DoesNotContain("doc2.docx", said);

@@ -18,9 +18,9 @@ namespace DocumentLogoReplacer.Tests
         public void TheChosenLanguageIsKeptAndAppliedAfterTheRestart()
         {
             frmMain main = Ui.OpenMain();
-            ToolStripMenuItem languages = Ui.Field<ToolStripMenuItem>(main, "addFilesMenuItem");
+            ToolStripMenuItem languages = Ui.Field<ToolStripMenuItem>(main, "languagesMenuItem");
             Assert.Equal(25, languages.DropDownItems.Count);
-            Assert.Equal(5, Ui.Field<ToolStripMenuItem>(main, "addFolderMenuItem").DropDownItems.Count);
+            Assert.Equal(5, Ui.Field<ToolStripMenuItem>(main, "moreLanguagesMenuItem").DropDownItems.Count);
             ToolStripItem german = languages.DropDownItems.Cast<ToolStripItem>().Single(i => (string)i.Tag == "de");
 
             Assert.Contains(StringTable.Get(15274), Ui.Answer(() => german.PerformClick()).Single());
@@ -38,7 +38,7 @@ namespace DocumentLogoReplacer.Tests
         public void AboutShowsThatThisCopyIsATrial()
         {
             frmMain main = Ui.OpenMain();
-            Assert.Contains("Unlicensed trial", Ui.Answer(() => Ui.Field<ToolStripMenuItem>(main, "viewMenuItem").PerformClick()).Single());
+            Assert.Contains("Unlicensed trial", Ui.Answer(() => Ui.Field<ToolStripMenuItem>(main, "aboutMenuItem").PerformClick()).Single());
             main.Close();
         }
 
@@ -46,7 +46,7 @@ namespace DocumentLogoReplacer.Tests
         public void OtherProductsAreListedByCategoryWithTheirOwnTargets()
         {
             frmMain main = Ui.OpenMain();
-            ToolStripItemCollection categories = Ui.Field<ToolStripMenuItem>(main, "exportMenuItem").DropDownItems;
+            ToolStripItemCollection categories = Ui.Field<ToolStripMenuItem>(main, "otherProgramsMenuItem").DropDownItems;
             Assert.Equal(10, categories.Count);
             ToolStripMenuItem second = (ToolStripMenuItem)categories[1];
             Assert.Equal(StringTable.Get(8763), second.DropDownItems[0].Text);

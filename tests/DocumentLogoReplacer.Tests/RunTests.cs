@@ -14,7 +14,7 @@ namespace DocumentLogoReplacer.Tests
     {
         static List<string> Run(frmMain main)
         {
-            return Ui.Answer(() => Ui.Field<ToolStripButton>(main, "helpToolButton").PerformClick());
+            return Ui.Answer(() => Ui.Field<ToolStripButton>(main, "replaceImagesButton").PerformClick());
         }
 
         static int Count(string text, string part)
@@ -32,7 +32,7 @@ namespace DocumentLogoReplacer.Tests
             main.AddFile(Ui.NewFile(folder, "a.docx"));
             Assert.Contains(StringTable.Get(16151), Run(main).Single());
 
-            Ui.Field<CheckBox>(main, "backupCheckBox").Checked = true;
+            Ui.Field<CheckBox>(main, "checkFooter").Checked = true;
             main.cmbToImage2.Text = Path.Combine(folder, "missing.png");
             Assert.Contains(StringTable.Get(15955), Run(main).Single());
             main.Close();

@@ -10,7 +10,7 @@ namespace DocumentLogoReplacer.Tests
         public void TickedOptionsRulesAndWindowBoundsAreThereAfterARestart()
         {
             frmMain main = Ui.OpenMain();
-            string[] options = { "helpMenuItem", "menuKeepBackup", "logosMenuItem", "menuKeepCreationDate", "menuKeepLastModificationDate", "menuShowMessageOnSuccess", "menuCheckWeek" };
+            string[] options = { "menuKeepFolderStructure", "menuKeepBackup", "menuExploreDocumentOnFinish", "menuKeepCreationDate", "menuKeepLastModificationDate", "menuShowMessageOnSuccess", "menuCheckWeek" };
             bool[] before = new bool[options.Length];
             for (int i = 0; i < options.Length; i++)
             {
@@ -45,7 +45,7 @@ namespace DocumentLogoReplacer.Tests
             Ui.Field<NumericUpDown>(main, "numericOrder1").Value = 4;
             Ui.Field<ComboBox>(main, "comboStartEnd").SelectedIndex = 1;
             main.cmbToImage.Text = "logo.png";
-            Ui.Field<Button>(main, "stopButton").PerformClick();
+            Ui.Field<Button>(main, "resetButton").PerformClick();
             Assert.False(Ui.Field<CheckBox>(main, "checkHeader").Checked);
             Assert.Equal(1, Ui.Field<NumericUpDown>(main, "numericOrder1").Value);
             Assert.Equal(0, Ui.Field<ComboBox>(main, "comboStartEnd").SelectedIndex);
@@ -58,7 +58,7 @@ namespace DocumentLogoReplacer.Tests
         {
             string folder = Ui.NewFolder();
             frmMain main = Ui.OpenMain();
-            PictureBox preview = Ui.Field<PictureBox>(main, "logoPreview4");
+            PictureBox preview = Ui.Field<PictureBox>(main, "pictureBoxToImage3");
             main.cmbToImage3.Text = Ui.NewImage(folder, "logo.png", System.Drawing.Color.Red);
             Assert.NotNull(preview.Image);
             main.cmbToImage3.Text = System.IO.Path.Combine(folder, "none.png");
