@@ -91,7 +91,7 @@ namespace DocumentLogoReplacer
                     ImageType = ImageReplace.ImageTypeEnum.Shape;
                 }
 
-                ProcessingState.StartWord();
+                ProcessingState.EnsureWordApplication();
                 oWord = ProcessingState.WordApplication.GetType().InvokeMember("Application", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, ProcessingState.WordApplication, null);
                 oDocuments= oWord.GetType().InvokeMember("Documents", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, oWord, new object[] { DocumentFilepath });
                 Thread.Sleep(200);

@@ -50,7 +50,7 @@ namespace DocumentLogoReplacer
 
             try
             {
-                ProcessingState.InitializeWordApplication();
+                ProcessingState.EnsureWordApplication();
                 wordDocs = ProcessingState.WordApplication.GetType().InvokeMember("Documents", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, ProcessingState.WordApplication, null);
 
                 oDoc = wordDocs.GetType().InvokeMember("Open", BindingFlags.InvokeMethod | BindingFlags.GetProperty, null, wordDocs, new object[] { filepath });

@@ -95,7 +95,7 @@ namespace DocumentLogoReplacer
                 checkHeader.Checked = true;
 
                 this.cmbToImage.Text = dlg.FileName;
-                ImageLoader.SetImageHeaderDimentions(dlg.FileName);
+                ImageLoader.AddRecentHeaderImage(dlg.FileName);
 
                 Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
 
@@ -126,7 +126,7 @@ namespace DocumentLogoReplacer
                 checkFooter.Checked = true;
 
                 this.cmbToImage2.Text = dlg.FileName;
-                ImageLoader.SetImageFooterDimentions(dlg.FileName);
+                ImageLoader.AddRecentFooterImage(dlg.FileName);
 
                 Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
 
@@ -157,7 +157,7 @@ namespace DocumentLogoReplacer
 
                 this.cmbToImage3.Text = dlg.FileName;
 
-                ImageLoader.SetBodyImageDimentions(dlg.FileName);
+                ImageLoader.AddRecentBodyImage(dlg.FileName);
 
                 Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
 
@@ -187,7 +187,7 @@ namespace DocumentLogoReplacer
                 checkFromTo.Checked = true;
 
                 this.cmbToImage4.Text = dlg.FileName;
-                ImageLoader.SetToImageDimentions(dlg.FileName);
+                ImageLoader.AddRecentToImage(dlg.FileName);
 
                 Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
 
@@ -217,7 +217,7 @@ namespace DocumentLogoReplacer
                 checkFromTo.Checked = true;
 
                 this.cmbFromImage.Text = dlg.FileName;
-                ImageLoader.SetFromImageDimentions(dlg.FileName);
+                ImageLoader.AddRecentFromImage(dlg.FileName);
 
                 Properties.Settings.Default.OpenImagesDialogDirectory = Path.GetDirectoryName(dlg.FileName);
 
@@ -347,7 +347,7 @@ namespace DocumentLogoReplacer
 
         private void ProcessDocuments(object sender, DoWorkEventArgs e)
         {
-            ProcessingState.InitValues();
+            ProcessingState.ResetPause();
             ProcessingState.InitSupportedExtensions();
 
             List<DateTime> creationDates = new List<DateTime>();
@@ -475,7 +475,7 @@ namespace DocumentLogoReplacer
             }
 
             ProcessingState.InitSupportedExtensions();
-            ProcessingState.InitValues();
+            ProcessingState.ResetPause();
 
 
             for (int i = 0; i < dt.Rows.Count; i++)

@@ -161,8 +161,8 @@ namespace DocumentLogoReplacer
                 SetControlsEnabled(false);
                 
                 progress.Show(this);
-                ProcessingState.Disable();
-                ProcessingState.CloseIfInvalid();
+                ProcessingState.QuitWord();
+                ProcessingState.ReleaseWord();
                 // The loop blocks this method until the worker ends, while DoEvents keeps the
                 // progress dialog and its stop and pause controls responsive, so the finally block
                 // runs only after the work is done.
@@ -180,8 +180,8 @@ namespace DocumentLogoReplacer
                 {
                     frmProgress.Instance.Close();
                 }
-                ProcessingState.Disable();
-                ProcessingState.CloseIfInvalid();
+                ProcessingState.QuitWord();
+                ProcessingState.ReleaseWord();
                 SetControlsEnabled(true);
 
                 // Only one outcome message is shown: a stop wins over collected errors, and errors
@@ -438,8 +438,8 @@ namespace DocumentLogoReplacer
                 SetControlsEnabled(false);                
 
                 progress.Show(this);
-                ProcessingState.Disable();
-                ProcessingState.CloseIfInvalid();
+                ProcessingState.QuitWord();
+                ProcessingState.ReleaseWord();
                 logosWorker.RunWorkerAsync();
                 while (logosWorker.IsBusy)
                 {
@@ -452,8 +452,8 @@ namespace DocumentLogoReplacer
                 {
                     frmProgress.Instance.Close();
                 }
-                ProcessingState.Disable();
-                ProcessingState.CloseIfInvalid();
+                ProcessingState.QuitWord();
+                ProcessingState.ReleaseWord();
                 SetControlsEnabled(true);
 
 

@@ -21,11 +21,11 @@ namespace DocumentLogoReplacer
     public partial class frmMain : CustomForm
     {
         /// <summary>
-        /// Event handler that only delegates to HelpLinks.Open and uses neither sender nor e.
+        /// Shares the program's website by e-mail.
         /// </summary>
         private void OnShareEmailClicked(object sender, System.EventArgs e)
         {
-            HelpLinks.Open();
+            HelpLinks.ShareByEmail();
         }
         /// <summary>
         /// These overloads fill the missing password and root folder with empty strings, so every
@@ -205,9 +205,9 @@ namespace DocumentLogoReplacer
             this.RestoreWindowBounds();
             this.LoadOutputDirOptions();
             this.menuKeepFolderStructure.Checked = Settings.Default.KeepFolderStructure;
-            ImageLoader.Prepare1();
-            ImageLoader.Prepare2();
-            ImageLoader.Prepare3();
+            ImageLoader.FillRecentFiles();
+            ImageLoader.FillRecentFolders();
+            ImageLoader.FillRecentImportLists();
             // Each start/end combo gets the same two entries, so a saved ImageStartEnd value must
             // be -1, 0 or 1, or SelectedIndex throws.
             this.comboStartEnd.Items.Add(ErrorFormatter.Translate(StringTable.Get(15176)));

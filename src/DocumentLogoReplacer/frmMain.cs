@@ -50,7 +50,7 @@ namespace DocumentLogoReplacer {
         IContainer components = null;
         void OnAddFileClicked(object sender, EventArgs e)
         {
-            openFileDialog.Filter = DialogHelper.ImageFileFilter;
+            openFileDialog.Filter = DialogHelper.DocumentFileFilter;
             openFileDialog.Multiselect = true;
             openFileDialog.FileName = "";
             if (openFileDialog.ShowDialog() == DialogResult.OK)
@@ -275,22 +275,22 @@ namespace DocumentLogoReplacer {
 
         private void OnShareFacebookClicked(object sender, EventArgs e)
         {
-            HelpLinks.ShowAbout();
+            HelpLinks.ShareOnFacebook();
         }
 
         private void OnShareTwitterClicked(object sender, EventArgs e)
         {
-            HelpLinks.OpenProductPage();
+            HelpLinks.ShareOnTwitter();
         }
 
         private void OnShareGooglePlusClicked(object sender, EventArgs e)
         {
-            HelpLinks.CheckForUpdates();
+            HelpLinks.ShareOnGooglePlus();
         }
 
         private void OnShareLinkedInClicked(object sender, EventArgs e)
         {
-            HelpLinks.ShowLicense();
+            HelpLinks.ShareOnLinkedIn();
         }
 
         MenuStrip mainMenuStrip;

@@ -14,12 +14,12 @@ namespace Launcher
         /// <summary>
         /// The documents that can be added to the list.
         /// </summary>
-        public static string ImageFileFilter = "Word Documents (*.doc;*.docx;*.docm;*.dot;*.dotx;*.dotm;*.rtf)|*.doc;*.docx;*.docm;*.dot;*.dotx;*.dotm;*.rtf|All Files (*.*)|*.*";
+        public static string DocumentFileFilter = "Word Documents (*.doc;*.docx;*.docm;*.dot;*.dotx;*.dotm;*.rtf)|*.doc;*.docx;*.docm;*.dot;*.dotx;*.dotm;*.rtf|All Files (*.*)|*.*";
 
         public static string ImagesDialogFilter = "Images (*.png;*.jpg;*.jpeg;*.gif;*.bmp;*.tif;*.tiff;*.wmf;*.emf)|*.png;*.jpg;*.jpeg;*.gif;*.bmp;*.tif;*.tiff;*.wmf;*.emf|All Files (*.*)|*.*";
 
         /// <summary>
-        /// Each extension of ImageFileFilter wrapped the way AddFolder wraps a file's extension
+        /// Each extension of DocumentFileFilter wrapped the way AddFolder wraps a file's extension
         /// before it looks it up here.
         /// </summary>
         public static string SupportedExtensions = ProcessingState.InitSupportedExtensions();

@@ -13,18 +13,18 @@ namespace Launcher
             Process.Start(address + Uri.EscapeDataString(DialogHelper.WebsiteUrl));
         }
 
-        public static void ShowAbout() { Share("https://www.facebook.com/sharer/sharer.php?u="); }
+        public static void ShareOnFacebook() { Share("https://www.facebook.com/sharer/sharer.php?u="); }
 
-        public static void OpenProductPage() { Share("https://twitter.com/intent/tweet?url="); }
+        public static void ShareOnTwitter() { Share("https://twitter.com/intent/tweet?url="); }
 
-        public static void CheckForUpdates() { Share("https://plus.google.com/share?url="); }
+        public static void ShareOnGooglePlus() { Share("https://plus.google.com/share?url="); }
 
-        public static void ShowLicense() { Share("https://www.linkedin.com/shareArticle?mini=true&url="); }
+        public static void ShareOnLinkedIn() { Share("https://www.linkedin.com/shareArticle?mini=true&url="); }
 
         /// <summary>
         /// Shares by e-mail.
         /// </summary>
-        public static void Open()
+        public static void ShareByEmail()
         {
             Process.Start("mailto:?subject=" + Uri.EscapeDataString(DialogHelper.AppTitle) + "&body=" + Uri.EscapeDataString(DialogHelper.WebsiteUrl));
         }

@@ -48,26 +48,26 @@ namespace Launcher
         public static void AddRecentFile(string filepath)
         {
             AddRecent("AddFilesRecent", filepath);
-            Prepare1();
+            FillRecentFiles();
         }
 
         public static void AddRecentFolder(string folder)
         {
             AddRecent("AddFolderRecent", folder);
-            Prepare2();
+            FillRecentFolders();
         }
 
         public static void AddRecentImportList(string listfilepath)
         {
             AddRecent("ImportListRecent", listfilepath);
-            Prepare3();
+            FillRecentImportLists();
         }
 
-        public static void Prepare1() { Fill(frmMain.Instance.tsdbAddFile, "AddFilesRecent"); }
+        public static void FillRecentFiles() { Fill(frmMain.Instance.tsdbAddFile, "AddFilesRecent"); }
 
-        public static void Prepare2() { Fill(frmMain.Instance.tsdbAddFolder, "AddFolderRecent"); }
+        public static void FillRecentFolders() { Fill(frmMain.Instance.tsdbAddFolder, "AddFolderRecent"); }
 
-        public static void Prepare3() { Fill(frmMain.Instance.tsdbImportList, "ImportListRecent"); }
+        public static void FillRecentImportLists() { Fill(frmMain.Instance.tsdbImportList, "ImportListRecent"); }
 
         public static void LoadToImage() { Fill(frmMain.Instance.cmbToImage, "RecentToImage"); }
 
@@ -79,31 +79,31 @@ namespace Launcher
 
         public static void LoadFromImage() { Fill(frmMain.Instance.cmbFromImage, "RecentFromImage"); }
 
-        public static void SetImageHeaderDimentions(string filepath)
+        public static void AddRecentHeaderImage(string filepath)
         {
             AddRecent("RecentToImage", filepath);
             LoadToImage();
         }
 
-        public static void SetImageFooterDimentions(string filepath)
+        public static void AddRecentFooterImage(string filepath)
         {
             AddRecent("RecentToImage2", filepath);
             LoadToImage2();
         }
 
-        public static void SetBodyImageDimentions(string filepath)
+        public static void AddRecentBodyImage(string filepath)
         {
             AddRecent("RecentToImage3", filepath);
             LoadToImage3();
         }
 
-        public static void SetToImageDimentions(string filepath)
+        public static void AddRecentToImage(string filepath)
         {
             AddRecent("RecentToImage4", filepath);
             LoadToImage4();
         }
 
-        public static void SetFromImageDimentions(string filepath)
+        public static void AddRecentFromImage(string filepath)
         {
             AddRecent("RecentFromImage", filepath);
             LoadFromImage();

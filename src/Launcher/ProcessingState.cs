@@ -20,15 +20,11 @@ namespace Launcher
             }
         }
 
-        public static void InitializeWordApplication() { EnsureWordApplication(); }
-
-        public static void StartWord() { EnsureWordApplication(); }
-
         /// <summary>
         /// Quits the Word instance that the program made. A Word that is already gone leaves it to
-        /// CloseIfInvalid.
+        /// ReleaseWord.
         /// </summary>
-        public static void Disable()
+        public static void QuitWord()
         {
             if (WordApplication == null) return;
             try
@@ -43,7 +39,7 @@ namespace Launcher
         /// <summary>
         /// Releases the instance once it has quit, so the next run makes a new one.
         /// </summary>
-        public static void CloseIfInvalid()
+        public static void ReleaseWord()
         {
             if (WordApplication != null && Marshal.IsComObject(WordApplication))
             {
@@ -55,18 +51,18 @@ namespace Launcher
         /// <summary>
         /// A run starts and ends unpaused.
         /// </summary>
-        public static void InitValues()
+        public static void ResetPause()
         {
             DocumentLogoReplacer.frmMain.Instance.OperationPaused = false;
         }
 
         /// <summary>
-        /// Builds DialogHelper.SupportedExtensions from the document patterns of ImageFileFilter.
+        /// Builds DialogHelper.SupportedExtensions from the document patterns of DocumentFileFilter.
         /// </summary>
         public static string InitSupportedExtensions()
         {
             string extensions = "";
-            foreach (string pattern in DialogHelper.ImageFileFilter.Split('|')[1].Split(';'))
+            foreach (string pattern in DialogHelper.DocumentFileFilter.Split('|')[1].Split(';'))
             {
                 extensions += StringTable.Get(14313) + pattern.Substring(1) + StringTable.Get(14316);
             }
