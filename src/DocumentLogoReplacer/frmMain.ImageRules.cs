@@ -408,7 +408,7 @@ namespace DocumentLogoReplacer
 
                         if (!Directory.Exists(Path.GetDirectoryName(outputFile)))
                         {
-                            System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(Path.GetDirectoryName(outputFile));
+                            System.IO.Directory.CreateDirectory(Path.GetDirectoryName(outputFile));
                         }
                     }
                     else
@@ -463,7 +463,7 @@ namespace DocumentLogoReplacer
 
                     ImageReplacesFromTo[i].err = "";
 
-                    bool r = ImageReplacesFromTo[i].PerformReplace(ImageReplacesFromTo[i].FromToWordImages[s]);
+                    ImageReplacesFromTo[i].PerformReplace(ImageReplacesFromTo[i].FromToWordImages[s]);
 
                     if (ImageReplacesFromTo[i].err != string.Empty)
                     {

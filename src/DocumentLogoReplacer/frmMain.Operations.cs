@@ -93,17 +93,17 @@ namespace DocumentLogoReplacer
 
             // Target files are checked only after all rules are built, and the first missing one,
             // in header, footer, body order, shows its own message and ends the run.
-            if (this.checkHeader.Checked && !File.Exists((string)cmbToImage.Text))
+            if (this.checkHeader.Checked && !File.Exists(cmbToImage.Text))
             {
                 DialogHelper.ShowMessage(StringTable.Get(15864));
                 return;
             }
-            else if (this.checkFooter.Checked && !File.Exists((string)cmbToImage2.Text))
+            else if (this.checkFooter.Checked && !File.Exists(cmbToImage2.Text))
             {
                 DialogHelper.ShowMessage(StringTable.Get(15955));
                 return;
             }
-            else if (this.checkBody.Checked && !File.Exists((string)cmbToImage3.Text))
+            else if (this.checkBody.Checked && !File.Exists(cmbToImage3.Text))
             {
                 DialogHelper.ShowMessage(StringTable.Get(16046));
                 return;
@@ -298,12 +298,12 @@ namespace DocumentLogoReplacer
                 dir = Path.GetDirectoryName(sel);
                 outputDir = Path.Combine(dir, Path.GetFileNameWithoutExtension(sel) + StringTable.Get(15760) + Path.GetExtension(sel));
             }
-            else if (Instance.cmbOutputDir.Text.ToString().StartsWith(ErrorFormatter.Format(StringTable.Get(15779)) + StringTable.Get(13794)))//Save copies in subfolder XXX, in the same folder
+            else if (Instance.cmbOutputDir.Text.StartsWith(ErrorFormatter.Format(StringTable.Get(15779)) + StringTable.Get(13794)))//Save copies in subfolder XXX, in the same folder
             {
                 // pLen is the length of the subfolder prefix, so Substring leaves only the typed
                 // name, which is joined to the source directory through another table entry.
                 int pLen = (ErrorFormatter.Format(StringTable.Get(15779)) + StringTable.Get(13794)).Length;
-                String sub = Instance.cmbOutputDir.Text.ToString().Substring(pLen);
+                String sub = Instance.cmbOutputDir.Text.Substring(pLen);
 
                 outputDir = Path.Combine(Path.GetDirectoryName(sel)+StringTable.Get(11961) + sub, Path.GetFileName(sel));
             }
@@ -386,7 +386,7 @@ namespace DocumentLogoReplacer
                 logosWorker.ReportProgress(-1, filepath);
                 WordImageExtractor extractor = new WordImageExtractor();
 
-                bool r = extractor.ExtractImages(filepath);
+                extractor.ExtractImages(filepath);
                 // Extraction errors are appended to Err with a table entry after each, and the
                 // document's images are still reported.
                 if (extractor.err != String.Empty)
@@ -408,7 +408,7 @@ namespace DocumentLogoReplacer
 
                 if (!Directory.Exists(DialogHelper.TempFolder))
                 {
-                    DirectoryInfo di = Directory.CreateDirectory(DialogHelper.TempFolder);
+                    Directory.CreateDirectory(DialogHelper.TempFolder);
                 }
 
                 string[] files = Directory.GetFiles(DialogHelper.TempFolder);
@@ -664,7 +664,7 @@ namespace DocumentLogoReplacer
             String fName = dr[StringTable.Get(14336)].ToString();
 
             // The document is opened by the shell with its associated program.
-            Process p = Process.Start(fName);
+            Process.Start(fName);
         }
 
         private void ShowSelectedInExplorer(object sender, EventArgs e)

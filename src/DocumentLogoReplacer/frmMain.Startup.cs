@@ -124,7 +124,7 @@ namespace DocumentLogoReplacer
                     // same way as a .docx file.
                     if (DialogHelper.SupportedExtensions.IndexOf(text) >= 0)
                     {
-                        bool flag = this.AddFile(array[i], password, folder_path);
+                        this.AddFile(array[i], password, folder_path);
                     }
                 }
             }
@@ -140,13 +140,13 @@ namespace DocumentLogoReplacer
         private void LoadOutputDirOptions()
         {
             if (cmbOutputDir.Items.Count > 0) return;
-            int i = this.cmbOutputDir.Items.Add(ErrorFormatter.Translate(StringTable.Get(14552)));
-            i = this.cmbOutputDir.Items.Add(ErrorFormatter.Translate(StringTable.Get(14599)));
-            i = this.cmbOutputDir.Items.Add(ErrorFormatter.Translate(StringTable.Get(14636)));
+            this.cmbOutputDir.Items.Add(ErrorFormatter.Translate(StringTable.Get(14552)));
+            this.cmbOutputDir.Items.Add(ErrorFormatter.Translate(StringTable.Get(14599)));
+            this.cmbOutputDir.Items.Add(ErrorFormatter.Translate(StringTable.Get(14636)));
             // The fourth entry is the user's Documents path from SpecialFolder.Personal. The order
             // of these five Add calls fixes the meaning of indexes 0 to 4.
-            i = this.cmbOutputDir.Items.Add(Environment.GetFolderPath(Environment.SpecialFolder.Personal).ToString());
-            i = this.cmbOutputDir.Items.Add(StringTable.Get(14679));
+            this.cmbOutputDir.Items.Add(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+            this.cmbOutputDir.Items.Add(StringTable.Get(14679));
             OutputLocations.Load();
             // The saved index must lie between -1 and 4, because the SelectedIndex setter throws
             // ArgumentOutOfRangeException for values outside the list.
@@ -241,9 +241,9 @@ namespace DocumentLogoReplacer
             this.comboImageType.Items.Add(ErrorFormatter.Translate(StringTable.Get(15238)));
             this.comboImageType.Items.Add(ErrorFormatter.Translate(StringTable.Get(15263)));
             this.comboImageType2.Items.Add(ErrorFormatter.Translate(StringTable.Get(15238)));
-            int bt = this.comboImageType2.Items.Add(ErrorFormatter.Translate(StringTable.Get(15263)));
+            this.comboImageType2.Items.Add(ErrorFormatter.Translate(StringTable.Get(15263)));
             this.comboImageType3.Items.Add(ErrorFormatter.Translate(StringTable.Get(15238)));
-            int bz = this.comboImageType3.Items.Add(ErrorFormatter.Translate(StringTable.Get(15263)));
+            this.comboImageType3.Items.Add(ErrorFormatter.Translate(StringTable.Get(15263)));
             // Math.Min caps a saved type at 1, so a stored 3 selects entry 1. Values below 1 pass
             // unchanged: -1 clears the selection and anything lower throws.
             this.comboImageType.SelectedIndex = Math.Min(Settings.Default.ImageType, 1);
@@ -358,11 +358,11 @@ namespace DocumentLogoReplacer
                 // moreLanguagesMenuItem. With 30 languages, five land in the second list.
                 if (i < 25)
                 {
-                    int num = this.languagesMenuItem.DropDownItems.Add(toolStripMenuItem);
+                    this.languagesMenuItem.DropDownItems.Add(toolStripMenuItem);
                 }
                 else
                 {
-                    int num2 = this.moreLanguagesMenuItem.DropDownItems.Add(toolStripMenuItem);
+                    this.moreLanguagesMenuItem.DropDownItems.Add(toolStripMenuItem);
                 }
             }
         }
@@ -488,7 +488,7 @@ namespace DocumentLogoReplacer
                 {
                     if (File.Exists(paths[i]))
                     {
-                        bool flag = this.AddFile(paths[i]);
+                        this.AddFile(paths[i]);
                     }
                     else if (Directory.Exists(paths[i]))
                     {
@@ -511,11 +511,11 @@ namespace DocumentLogoReplacer
         {
             // Process.Start with a plain string hands it to the shell, which opens it with the
             // registered default handler.
-            Process process = Process.Start(StringTable.Get(15339));
+            Process.Start(StringTable.Get(15339));
         }
         private void OpenSupportLink(object sender, System.EventArgs e)
         {
-            Process process = Process.Start(StringTable.Get(15420));
+            Process.Start(StringTable.Get(15420));
         }
         private void ShowAboutDialog(object sender, System.EventArgs e)
         {
@@ -526,7 +526,7 @@ namespace DocumentLogoReplacer
         {
             // HttpUtility.UrlEncode escapes the subject before it is appended, turning spaces into
             // '+' signs.
-            Process process = Process.Start(StringTable.Get(15570) + System.Web.HttpUtility.UrlEncode(DialogHelper.FeedbackSubject));
+            Process.Start(StringTable.Get(15570) + System.Web.HttpUtility.UrlEncode(DialogHelper.FeedbackSubject));
         }
         private void OpenDocumentationLink(object sender, System.EventArgs e)
         {
@@ -534,7 +534,7 @@ namespace DocumentLogoReplacer
         }
         private void OpenProductLink(object sender, System.EventArgs e)
         {
-            Process process = Process.Start(StringTable.Get(10777));
+            Process.Start(StringTable.Get(10777));
         }
         private void CheckForUpdates(object sender, System.EventArgs e)
         {

@@ -15,10 +15,10 @@ namespace DocumentLogoReplacer {
         public frmMain()
         {
             InitializeComponent();
-            DataColumn dtcol = dt.Columns.Add(StringTable.GetString(14319));
-            DataColumn dtcol2 = dt.Columns.Add(StringTable.GetString(14361));
-            DataColumn dtcol3 = dt.Columns.Add(StringTable.GetString(14336)); dt.Columns.Add(StringTable.GetString(14379));
-            DataColumn dtcol4=dt.Columns.Add(StringTable.GetString(14396));
+            dt.Columns.Add(StringTable.GetString(14319));
+            dt.Columns.Add(StringTable.GetString(14361));
+            dt.Columns.Add(StringTable.GetString(14336)); dt.Columns.Add(StringTable.GetString(14379));
+            dt.Columns.Add(StringTable.GetString(14396));
             filesGrid.AutoGenerateColumns=false;
             Instance=this;          
         }
@@ -61,7 +61,7 @@ namespace DocumentLogoReplacer {
                     this.Cursor = Cursors.WaitCursor;
                     for (int i = 0; i < openFileDialog.FileNames.Length; i++)
                     {
-                        bool b = AddFile(openFileDialog.FileNames[i]);
+                        AddFile(openFileDialog.FileNames[i]);
 
 
                         ImageLoader.AddRecentFile(openFileDialog.FileNames[i]);
@@ -87,7 +87,7 @@ namespace DocumentLogoReplacer {
             {
                 this.Cursor = Cursors.WaitCursor;
                 SilentAddErr = "";
-                bool b = AddFile(e.ClickedItem.Text);
+                AddFile(e.ClickedItem.Text);
                 ImageLoader.AddRecentFile(e.ClickedItem.Text);
             }
             finally
@@ -208,9 +208,9 @@ namespace DocumentLogoReplacer {
                     
                 }
                 }
-                catch(Exception exxx)
+                catch(Exception ex)
                 {
-                    SilentAddErr+=ErrorFormatter.Format(StringTable.GetString(13983))+StringTable.GetString(13801)+s+StringTable.GetString(13801)+exxx.Message+StringTable.GetString(14042);
+                    SilentAddErr+=ErrorFormatter.Format(StringTable.GetString(13983))+StringTable.GetString(13801)+s+StringTable.GetString(13801)+ex.Message+StringTable.GetString(14042);
                 }
                 s=filename;
                 
@@ -218,7 +218,7 @@ namespace DocumentLogoReplacer {
                 s=Path.GetFullPath(s);
                 if(File.Exists(s))
                 {
-                    bool b=AddFile(s,map);
+                    AddFile(s,map);
                 }
                 else if (Directory.Exists(s))
                 {
