@@ -79,7 +79,7 @@ namespace DocumentLogoReplacer
       checkUpdatesMenuItem = new ToolStripMenuItem();
       feedbackMenuItem = new ToolStripMenuItem();
       helpMenuSeparator = new ToolStripSeparator();
-      supportMenuItem = new ToolStripMenuItem();
+      followUsMenuItem = new ToolStripMenuItem();
       websiteMenuItem = new ToolStripMenuItem();
       aboutMenuItem = new ToolStripMenuItem();
       mainTabControl = new TabControl();
@@ -363,7 +363,7 @@ namespace DocumentLogoReplacer
       enterKeyMenuItem.Name = StringTable.Get(18938);
       resources.ApplyResources(enterKeyMenuItem, StringTable.Get(18938));
       enterKeyMenuItem.Click += new EventHandler(ShowAdeiaDialog);
-      helpMenuItem.DropDownItems.AddRange(new ToolStripItem[] { helpContentsMenuItem, helpBuyMenuItem, helpEnterKeyMenuItem, menuCheckWeek, checkUpdatesMenuItem, feedbackMenuItem, helpMenuSeparator, supportMenuItem, websiteMenuItem, aboutMenuItem });
+      helpMenuItem.DropDownItems.AddRange(new ToolStripItem[] { helpContentsMenuItem, helpBuyMenuItem, helpEnterKeyMenuItem, menuCheckWeek, checkUpdatesMenuItem, feedbackMenuItem, helpMenuSeparator, followUsMenuItem, websiteMenuItem, aboutMenuItem });
       helpMenuItem.Name = StringTable.Get(19003);
       resources.ApplyResources(helpMenuItem, StringTable.Get(19003));
       helpContentsMenuItem.Image = ImageResources.help2;
@@ -389,10 +389,10 @@ namespace DocumentLogoReplacer
       feedbackMenuItem.Click += new EventHandler(OpenFeedbackEmail);
       helpMenuSeparator.Name = StringTable.Get(19434);
       resources.ApplyResources(helpMenuSeparator, StringTable.Get(19434));
-      supportMenuItem.Image = ImageResources.twitter_24;
-      supportMenuItem.Name = StringTable.Get(19471);
-      resources.ApplyResources(supportMenuItem, StringTable.Get(19471));
-      supportMenuItem.Click += new EventHandler(OpenSupportLink);
+      followUsMenuItem.Image = ImageResources.twitter_24;
+      followUsMenuItem.Name = StringTable.Get(19471);
+      resources.ApplyResources(followUsMenuItem, StringTable.Get(19471));
+      followUsMenuItem.Click += new EventHandler(OpenFollowUsLink);
       websiteMenuItem.Image = ImageResources.earth;
       websiteMenuItem.Name = StringTable.Get(19540);
       resources.ApplyResources(websiteMenuItem, StringTable.Get(19540));

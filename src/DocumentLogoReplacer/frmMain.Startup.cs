@@ -513,7 +513,7 @@ namespace DocumentLogoReplacer
             // registered default handler.
             Process.Start(StringTable.Get(15339));
         }
-        private void OpenSupportLink(object sender, System.EventArgs e)
+        private void OpenFollowUsLink(object sender, System.EventArgs e)
         {
             Process.Start(StringTable.Get(15420));
         }

@@ -305,7 +305,7 @@ namespace DocumentLogoReplacer {
         ToolStripMenuItem aboutMenuItem;
         ToolStripMenuItem checkUpdatesMenuItem;
         ToolStripSeparator helpMenuSeparator;
-        ToolStripMenuItem supportMenuItem;
+        ToolStripMenuItem followUsMenuItem;
         ToolStripMenuItem websiteMenuItem;
         ToolStrip mainToolStrip;
         public ToolStripSplitButton tsdbAddFile;
